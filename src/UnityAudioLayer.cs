@@ -17,15 +17,15 @@ public class UnityAudioLayer : MonoBehaviour{
 	const int MAX_SOURCES = 50;
 	
 	/// <summary>
-	/// Every per-effect array is indexed by SoundEffect and sized by NUM_SOUND_EFFECTS.
+	/// Every per-effect array is indexed by SoundEffect and sized by SoundEffect.num.
 	/// </summary>
-	AudioClip[] sound_effects = new AudioClip[(int)SoundEffect.NUM_SOUND_EFFECTS];
-	string[] sound_effect_names = new string[(int)SoundEffect.NUM_SOUND_EFFECTS];
-	float[] sound_effects_volume = new float[(int)SoundEffect.NUM_SOUND_EFFECTS];
-	float[] sound_effects_pitch_amt = new float[(int)SoundEffect.NUM_SOUND_EFFECTS];
+	AudioClip[] sound_effects = new AudioClip[(int)SoundEffect.num];
+	string[] sound_effect_names = new string[(int)SoundEffect.num];
+	float[] sound_effects_volume = new float[(int)SoundEffect.num];
+	float[] sound_effects_pitch_amt = new float[(int)SoundEffect.num];
 	
-	float[] sound_effects_cooldown = new float[(int)SoundEffect.NUM_SOUND_EFFECTS];
-	int[] sound_effects_variants = new int[(int)SoundEffect.NUM_SOUND_EFFECTS];
+	float[] sound_effects_cooldown = new float[(int)SoundEffect.num];
+	int[] sound_effects_variants = new int[(int)SoundEffect.num];
 	
 	
 	AudioSource[] a_source = new AudioSource[MAX_SOURCES];
@@ -73,7 +73,7 @@ public class UnityAudioLayer : MonoBehaviour{
 	
 	public void InitVolumeLevels()
 	{
-		for (int n=0; n<(int)SoundEffect.NUM_SOUND_EFFECTS; n++)
+		for (int n=0; n<(int)SoundEffect.num; n++)
 		{
 			sound_effect_names[n] = ((SoundEffect)n).ToString().ToLower();
 			
@@ -90,7 +90,7 @@ public class UnityAudioLayer : MonoBehaviour{
 		
 		InitSoundFX();
 		
-		for (int n=0; n<(int)SoundEffect.NUM_SOUND_EFFECTS; n++)
+		for (int n=0; n<(int)SoundEffect.num; n++)
 		{
 			// Scaled after InitSoundFX so that any per-effect volumes set there are scaled too;
 			// 0.8 * 0.75 gives 0.6.
@@ -101,7 +101,7 @@ public class UnityAudioLayer : MonoBehaviour{
 
 	public void UpdateAudio()
 	{
-		for (int n=0; n<(int)SoundEffect.NUM_SOUND_EFFECTS; n++)
+		for (int n=0; n<(int)SoundEffect.num; n++)
 		{
 			if (sound_effects_cooldown[n] > 0f)
 			{
@@ -230,7 +230,7 @@ public class UnityAudioLayer : MonoBehaviour{
 	//max tracks is 2 (music_clips[2!!!]
 	public AudioClip[] music_clips = new AudioClip[2];
 	/// <summary>
-	/// Indexed by BGMusic; only two tracks fit.
+	/// Indexed by MusicClip; only two tracks fit.
 	/// </summary>
 	float[] music_clips_volume = new float[2];
 	
@@ -259,8 +259,8 @@ public class UnityAudioLayer : MonoBehaviour{
 
 	public void InitMusicVolume()
 	{
-		music_clips_volume[(int)BGMusic.NEON_SLAYS_1] = 0.35f;
-		music_clips_volume[(int)BGMusic.NEON_SLAYS_2] = 0.35f;
+		music_clips_volume[(int)MusicClip.MENU] = 0.35f;
+		music_clips_volume[(int)MusicClip.GAMEPLAY1] = 0.35f;
 
 		for (int n=0; n<2; n++)
 		{

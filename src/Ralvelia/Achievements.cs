@@ -32,18 +32,18 @@ namespace Ralvelia
 			}
 
 			// Any type not given a goal below keeps goal 0 and completes on its first update.
-			achieve_goal[(int)AchieveType.MagnitudeBattle] = 2;			
-			achieve_goal[(int)AchieveType.PumpWave] = 30;
-			achieve_goal[(int)AchieveType.Stars] = 100;
-			achieve_goal[(int)AchieveType.Coins] = 10;			
-			achieve_goal[(int)AchieveType.MagnitudeHighLow] = 2;			
-			achieve_goal[(int)AchieveType.Total] = 1000;			
-			achieve_goal[(int)AchieveType.EscortTransport] = 100;			
-			achieve_goal[(int)AchieveType.ReverseDrop] = 1000;
-			achieve_goal[(int)AchieveType.FourWheelWagon] = 10;			
-			achieve_goal[(int)AchieveType.FusRoDah] = 10;			
-			achieve_goal[(int)AchieveType.TwoKings] = 25;			
-			achieve_goal[(int)AchieveType.BabyKing] = 5;			
+			achieve_goal[(int)AchieveType.COLOR_UNLOCKED] = 2;			
+			achieve_goal[(int)AchieveType.BIG_DROP] = 30;
+			achieve_goal[(int)AchieveType.GRAY_DESTROYED] = 100;
+			achieve_goal[(int)AchieveType.BOMBS_TOTAL] = 10;			
+			achieve_goal[(int)AchieveType.BG_UNLOCKED] = 2;			
+			achieve_goal[(int)AchieveType.GEMS_TOTAL] = 1000;			
+			achieve_goal[(int)AchieveType.BLOCKS_DESTROYED] = 100;			
+			achieve_goal[(int)AchieveType.HIGH_SCORE] = 1000;
+			achieve_goal[(int)AchieveType.REVIVAL_TOTAL] = 10;			
+			achieve_goal[(int)AchieveType.PLAYED_DAYS] = 10;			
+			achieve_goal[(int)AchieveType.SUPER_COMBOS] = 25;			
+			achieve_goal[(int)AchieveType.ULTRA_COMBOS] = 5;			
 		}				
 
 		public int GetAchievementCount()

@@ -285,7 +285,7 @@ namespace Ralvelia {
 						game.achievements.AchieveMax(11, last_ready_destroy_count);
 						game.ui_manager[1].CreateUIElement(RGame.SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, game.GetGoodString(last_ready_destroy_count) + "!", last_ready_destroy_count + " BLOCKS DESTROYED", 2 + last_ready_destroy_count * 0.02F, 0);
 					}
-					if(game.tutorial_state == TutorialState.MATCH_BLOCKS && last_ready_destroy_count > 0) {
+					if(game.tutorial_state == TutorialState.MATCH && last_ready_destroy_count > 0) {
 						game.ui_manager[1].CreateUIElement(RGame.SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, "NICE JOB!", "BLOCK DROPS ACTIVATED", 3, 0);
 						game.tutorial_state = TutorialState.DROP_3_COLORS1;
 						game.AnalyticsEvent1("tutorial_play", "step", 1);
@@ -1259,7 +1259,7 @@ namespace Ralvelia {
 			}
 			streak_active = streak_active || found_match;
 			if(found_match) {
-				if(game.tutorial_state == TutorialState.MATCH_BLOCKS)
+				if(game.tutorial_state == TutorialState.MATCH)
 					game.FadeTutorials1();
 				if(wiper_count + bomb_count > spawn_count)
 					spawn_count = wiper_count + spawn_count;

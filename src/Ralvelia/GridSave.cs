@@ -106,7 +106,7 @@ namespace Ralvelia {
         if(type != CellType.GRAY) {
           // Until the tutorial is finished only three colors (0 to 2) are used; after that, four.
           // Index 4 is only for gray.
-          if(game.tutorial_state < TutorialState.COMPLETED) {
+          if(game.tutorial_state < TutorialState.DONE) {
             c_idx = UnityEngine.Random.Range(0,3);
           } else {
             c_idx = UnityEngine.Random.Range(0,4);
@@ -149,9 +149,9 @@ namespace Ralvelia {
           // sound_destroy caps this sound and the HUNDRED_COMBOS progress at once per reset of
           // that counter; each play raises the shared pitch by about 0.067.
           if(game.sound_destroy < 1) {
-            game.achievements.AchieveAdd((int)AchieveType.HUNDRED_COMBOS);
+            game.achievements.AchieveAdd((int)AchieveType.BLOCKS_DESTROYED);
             game.sound_destroy++;
-            game.audio.PlayCue(SoundCue.DROP_BLOCK_3, 0.8f, game.destroy_pitch);
+            game.audio.PlayCue((int)SoundEffect.destroy3, 0.8f, game.destroy_pitch);
             game.destroy_pitch += (0.1f/1.5f);
           }
         }
@@ -160,7 +160,7 @@ namespace Ralvelia {
           // On game over the cell is cleared quietly: no particles, sounds, shakes or gems.
           if(!game_over) {
             float hue = game.cp.block_hue[c_idx];
-            game.audio.PlayCue(SoundCue.DROP_BLOCK_1, 0.8f, -0.2f + game.destroy_pitch * 0.7f);
+            game.audio.PlayCue((int)SoundEffect.destroy1, 0.8f, -0.2f + game.destroy_pitch * 0.7f);
             game.CreateDefaultBlockDestroy(pos, hue);
           }
         } else if(type == CellType.BOMB) {
@@ -173,9 +173,9 @@ namespace Ralvelia {
             // Gem rewards climb by type: bomb 3, wiper 6, gray 9, each with a matching popup
             // label.
             game.AddGems(3);
-            game.ui_manager[(int)UILevel.TRANSIENT].CreateUIElement(pos, 8000, UIElementType.POPUP_GEMS, "+3", 2.0f);
-            game.audio.PlayCue(SoundCue.BUMP_LATE_1, 0.9f, 0.3f);
-            game.audio.PlayCue(SoundCue.VALIDATE_2, 0.5f, 0.2f);
+            game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(pos, 8000, UIElementType.POPUP_GEMS, "+3", 2.0f);
+            game.audio.PlayCue((int)SoundEffect.destroy_special1a, 0.9f, 0.3f);
+            game.audio.PlayCue((int)SoundEffect.destroy_special2a, 0.5f, 0.2f);
           }
         } else if(type == CellType.WIPER) {
           if(!game_over) {
@@ -186,11 +186,11 @@ namespace Ralvelia {
             game.camera.PlayShake(CameraShakeType.WIPER_EXPLOSION, 1.0f, false);
             game.AddGems(6);
             game.AddBGFlash(0.6f);
-            game.ui_manager[(int)UILevel.TRANSIENT].CreateUIElement(pos, 8000, UIElementType.POPUP_GEMS, "+6", 2.0f);
-            game.audio.PlayCue(SoundCue.BOUNCE_1, 1.0f, 0.1f);
-            game.audio.PlayCue(SoundCue.DROP_BLOCK_1, 1.0f, -0.5f);
-            game.audio.PlayCue(SoundCue.VALIDATE_2, 1.0f, 0.5f);
-            game.audio.PlayCue(SoundCue.VALIDATE_2, 1.0f, 0.0f);
+            game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(pos, 8000, UIElementType.POPUP_GEMS, "+6", 2.0f);
+            game.audio.PlayCue((int)SoundEffect.destroy_special4, 1.0f, 0.1f);
+            game.audio.PlayCue((int)SoundEffect.destroy1, 1.0f, -0.5f);
+            game.audio.PlayCue((int)SoundEffect.destroy_special2a, 1.0f, 0.5f);
+            game.audio.PlayCue((int)SoundEffect.destroy_special2a, 1.0f, 0.0f);
           }
         } else if(type == CellType.GRAY) {
           if(!game_over) {
@@ -198,10 +198,10 @@ namespace Ralvelia {
             game.camera.PlayShake(CameraShakeType.GRAY_EXPLOSION, 1.0f, false);
             game.AddGems(9);
             game.AddBGFlash(0.4f);
-            game.achievements.AchieveAdd((int)AchieveType.NINE_GEMS);
-            game.ui_manager[(int)UILevel.TRANSIENT].CreateUIElement(pos, 8000, UIElementType.POPUP_GEMS, "+9", 2.0f);
-            game.audio.PlayCue(SoundCue.VALIDATE_3, 0.6f, 0.2f);
-            game.audio.PlayCue(SoundCue.BLOCK_ARRIVE_2, 0.6f, -0.2f);
+            game.achievements.AchieveAdd((int)AchieveType.GRAY_DESTROYED);
+            game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(pos, 8000, UIElementType.POPUP_GEMS, "+9", 2.0f);
+            game.audio.PlayCue((int)SoundEffect.destroy_special5, 0.6f, 0.2f);
+            game.audio.PlayCue((int)SoundEffect.spawn2, 0.6f, -0.2f);
           }
         }
       }
@@ -225,11 +225,11 @@ namespace Ralvelia {
       Color blast_color = game.C_block[c_idx] * 1.2f;                    
       game.particle_bg2.CreateSimple(pos, 50, new Vector2(36.8f, 36.8f), 0.06f + game.grid.falling_speed * 0.02f, blast_color, 0.5f, 0.6f + game.grid.falling_speed * 0.8f);
 
-      // The cooldown keys on LAND_1, so when many blocks land at once only one pair of landing
+      // The cooldown keys on swype_hit1, so when many blocks land at once only one pair of landing
       // sounds plays.
-      if(game.audio.CanPlaySoundWithCooldown(SoundCue.LAND_1, 0.01f)) {
-        game.audio.PlayCue(SoundCue.DROP_BLOCK_3, 0.1f + game.grid.falling_speed * 1.0f, 0.0f);
-        game.audio.PlayCue(SoundCue.LAND_1, 0.2f + game.grid.falling_speed * 0.8f, UnityEngine.Random.Range(0.0f, 0.02f) + game.grid.falling_speed * 0.2f); 
+      if(game.audio.CanPlaySoundWithCooldown((int)SoundEffect.swype_hit1, 0.01f)) {
+        game.audio.PlayCue((int)SoundEffect.destroy3, 0.1f + game.grid.falling_speed * 1.0f, 0.0f);
+        game.audio.PlayCue((int)SoundEffect.swype_hit1, 0.2f + game.grid.falling_speed * 0.8f, UnityEngine.Random.Range(0.0f, 0.02f) + game.grid.falling_speed * 0.2f); 
       }
     }
 
@@ -237,7 +237,7 @@ namespace Ralvelia {
     public void PlaySpawnEffect() {
       Color blast_color = game.C_block[c_idx];
       game.CreateSpawnEffect(pos, blast_color);
-      game.audio.PlayCue(SoundCue.WHOOSH_1_LOOP, 0.1f, -0.1f + game.spawn_pitch);
+      game.audio.PlayCue((int)SoundEffect.sweep1, 0.1f, -0.1f + game.spawn_pitch);
       // Spawn pitch keeps rising by 0.01 each spawn until some other code resets it.
       game.spawn_pitch += 0.01f;
     }

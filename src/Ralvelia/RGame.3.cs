@@ -3,24 +3,8 @@ using UnityEngine;
 namespace Ralvelia
 {
 	///<summary> Also functions as the rendering engine for Unity. </summary>
-	public class RGame
+	public partial class RGame
 	{	
-		public FontInfo cur_font;
-		public GameAtlas cur_atlas;
-		public Vector3[] vertices;
-		public Vector2[] UVs;
-		public Color[] colors;
-		public int numTotalQuads = 0 ;
-		public int quadIndex;
-		public float z_offset = 0.0f;
-
-
-		const float STRING_OFFSETX = -0.79f;
-		const float STRING_OFFSETY = 1.05f;
-
-		public UnityManager game_manager;
-		
-		
 		/// <summary>
 		/// Centres the string horizontally on position. Every character, spaces included, adds
 		/// text_advance*scale to the pen. The pen therefore starts half the summed advance to the

@@ -118,7 +118,7 @@ public partial class RGame {
             return true;
         } else {
             last_played_doy = System.DateTime.Today.DayOfYear;
-            achievements.AchieveAdd((int)AchieveType.VISITS);
+            achievements.AchieveAdd((int)AchieveType.PLAYED_DAYS);
             return false;
         }
     }
@@ -198,7 +198,7 @@ public partial class RGame {
         int prev = game_gems;
         game_gems = Mathf.Min ( 99999, game_gems+ gems );
         gem_flash = Mathf.Min ( 3f, gem_flash + 1.5f );
-        achievements.AchieveAddValue((int)AchieveType.GEMS, gems);
+        achievements.AchieveAddValue((int)AchieveType.GEMS_TOTAL, gems);
         
     }
 
@@ -242,7 +242,7 @@ public partial class RGame {
         helper_bomb_usable = Mathf.Max ( 0, helper_bomb_usable - 1 );
         helper_bomb_total = Mathf.Max ( 0, helper_bomb_total- 1 );
         helper_bomb_flash = Mathf.Min ( 3f, helper_bomb_flash + 1.5f );
-        achievements.AchieveAdd((int)AchieveType.HELPERS);
+        achievements.AchieveAdd((int)AchieveType.BOMBS_TOTAL);
     }
 
     public void NewAchievement(int id) {
@@ -460,8 +460,8 @@ public partial class RGame {
 
     public void FinishInit() {
 
-        if ( (int)tutorial_state >= (int)TutorialState.INTRO ) {
-            AnalyticsEvent1 ("start", "days", achievements.achieve_value[(int)AchieveType.VISITS] );
+        if ( (int)tutorial_state >= (int)TutorialState.DONE ) {
+            AnalyticsEvent1 ("start", "days", achievements.achieve_value[(int)AchieveType.PLAYED_DAYS] );
             next_game_state = game_state = GameState.GS_MAIN_MENU;
             state_timer = 0f;
             menu_sub_state = 0;
@@ -809,7 +809,7 @@ public partial class RGame {
                 switch ( menu_selection ) {
                 case 30:
                     // The welcome line shows only once the visit count is over 1.
-                    ui_manager[1].CreateUIElement ( SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "COLLECTED!", achievements.achieve_value[(int)AchieveType.VISITS] > 1 ? "WELCOME BACK TO PIVOTOL" : string.Empty, 2.5f );
+                    ui_manager[1].CreateUIElement ( SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "COLLECTED!", achievements.achieve_value[(int)AchieveType.PLAYED_DAYS] > 1 ? "WELCOME BACK TO PIVOTOL" : string.Empty, 2.5f );
                     AnalyticsEvent0 ( "daily_collect");
                     AddGems ( DAILY_REWARD_GEMS );
                     AddBombs ( 1);

@@ -185,7 +185,7 @@ namespace Ralvelia
                         // then returns to the list after one fade.
                         menu_sub_state = 4;
                         state_timer = FADE_TIME;
-                        achievements.AchieveMax( ACHIEVEMENT.Achievement_COLORSUNLOCK, cp_unlocks );
+                        achievements.AchieveMax( (int)AchieveType.COLOR_UNLOCKED, cp_unlocks );
                         PlayUIHit();
                         audio.PlayCue(26, 0.7f, 0.3f);
                         break;
@@ -372,7 +372,7 @@ namespace Ralvelia
                         AddBGFlash( 0.6f );
                         menu_sub_state = 4;
                         state_timer = FADE_TIME;
-                        achievements.AchieveMax( ACHIEVEMENT.Achievement_BGSUNLOCK, bg_unlocks );
+                        achievements.AchieveMax( (int)AchieveType.BG_UNLOCKED, bg_unlocks );
                         PlayUIHit();
                         audio.PlayCue(26, 0.7f, 0.3f);
                         break;

@@ -27,7 +27,7 @@ namespace Ralvelia
       // At rot_spd 1 it gives 6 to 8. From rot_spd 1.3 up it is always 8.
       rpe.emit_count = (int)Mathf.Min(8, UnityEngine.Random.Range(1.5f, 3) + rot_spd * 5);
       rpe.emit_shape = ParticleEmitShape.CIRCLE_EDGE;
-      rpe.emit_pattern = cc ? ParticleEmitPattern.BISWIRL5 : ParticleEmitPattern.BISWIRL4;
+      rpe.emit_pattern = cc ? ParticleEmitPattern.SWIRL_CC : ParticleEmitPattern.SWIRL;
       rpe.shape_scale = new Vector2(scl, scl);
       // alpha1 stops at 1.2 once rot_spd reaches about 1.67, and alpha2 stops at 1.5 once rot_spd
       // reaches about 2.33. Faster rotation only makes the streaks brighter up to these limits.

@@ -79,7 +79,7 @@ namespace Ralvelia
                         }
 
                         // Load the current game if you have one...
-                        if (grid_save_main.is_valid && tutorial_state >= TutorialState.COMPLETED)
+                        if (grid_save_main.is_valid && tutorial_state >= TutorialState.DONE)
                         {
                             AddBGFlash(1.0f);
                             grid.Start();
@@ -110,7 +110,7 @@ namespace Ralvelia
                             danger_level = 0;
                             score_flash = 0;
 
-                            if (tutorial_state >= TutorialState.COMPLETED)
+                            if (tutorial_state >= TutorialState.DONE)
                             {
                                 AnalyticsEvent2("new_game", "bombs", helper_bomb_total, "gems", game_gems);
 
@@ -152,7 +152,7 @@ namespace Ralvelia
                         {
                             // Input is taken only while the grid is IDLE. Falls, spawns and
                             // destroys finish before the next move.
-                            if (grid.grid_state == GridState.IDLE)
+                            if (grid.grid_state == GridState.READY)
                             {
                                 // Not rotating...
                                 if (gs_row < 0)
@@ -182,7 +182,7 @@ namespace Ralvelia
 
                                             UseBomb();
                                             menu_selection = -1;
-                                            camera.PlayShake(CameraShakeType.BOMB_EXPLOSION, 1.25f);
+                                            camera.PlayShake(CameraShakeType.BOMB_EXPLOSION, 1.25f, false);
                                             AddBGFlash(1.0f);
 
                                             CreateUIHelperActivate(new Vector2(-UnityCamera.WIDTH + GS_MOVE, -UnityCamera.HEIGHT + GS_MOVE));
@@ -281,7 +281,7 @@ namespace Ralvelia
                                     // preview follows the finger smoothly.
                                     gs_x = (int)(-md.x / GS_MOVE);
                                     gs_angle = -(md.x / GS_MOVE) * DEGREES_90;
-                                    grid.MarkCellsRotating(gs_col, gs_row);
+                                    grid.MarkCellsRotating(gs_col, gs_row, true);
                                 }
                             }
                         }
@@ -307,7 +307,7 @@ namespace Ralvelia
                             bg_flash = 1.5f;
 
 
-                            camera.PlayShake(CameraShakeType.WIPER_EXPLOSION, 2.0f);
+                            camera.PlayShake(CameraShakeType.WIPER_EXPLOSION, 2.0f, false);
 
                             // You're done with the autosave file for now...
                             grid_save_main.is_valid = false;
@@ -405,7 +405,7 @@ namespace Ralvelia
                                     else
                                     {
                                         PlayUINegative();
-                                        camera.PlayShake(CameraShakeType.QUICK_EXPLOSION, 0.5f);
+                                        camera.PlayShake(CameraShakeType.QUICK_EXPLOSION, 0.5f, false);
                                         ui_manager[1].CreateUIElement(SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, "NOT ENOUGH GEMS", "GET MORE GEMS TO CONTINUE", 2.5f);
                                     }
                                     break;
@@ -544,7 +544,7 @@ namespace Ralvelia
                             grid.first_ready_frame = true;
 
                             menu_selection = -1;
-                            camera.PlayShake(CameraShakeType.BOMB_EXPLOSION, 2.0f);
+                            camera.PlayShake(CameraShakeType.BOMB_EXPLOSION, 2.0f, false);
                             AddBGFlash(1.2f);
 
                             // Cells destroyed by the revival are flagged so the grid treats them
@@ -554,7 +554,7 @@ namespace Ralvelia
                             // revivals is raised only when the revival actually happens, so it
                             // indexes the next revival_cost.
                             revivals++;
-                            achievements.AchieveAdd((int)ACHIEVEMENTS.REVIVE);
+                            achievements.AchieveAdd((int)AchieveType.REVIVAL_TOTAL);
 
                             ui_manager[1].CreateUIElement(
                                 SCREEN_CENTER, 7500,
@@ -586,7 +586,7 @@ namespace Ralvelia
                 }
 
                 // Fade/move text elements
-                ui_manager[1].Update();
+                ui_manager[1].Update(true);
             }
         }
 

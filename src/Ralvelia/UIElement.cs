@@ -592,9 +592,9 @@ namespace Ralvelia{
 			pos.x = position.x - (UnityCamera.WIDTH - LARGE_STRING);
 			// The bomb button greys out and ignores taps until bombs are usable and the tutorial
 			// has reached BOMBALERT.
-			SelectAndDrawIconButton(pos, 63, 0, game.helper_bomb_usable <= 0 || game.tutorial_state < GameTutorial.BOMBALERT, 0.45f);//bomb icon
+			SelectAndDrawIconButton(pos, 63, 0, game.helper_bomb_usable <= 0 || game.tutorial_state < TutorialState.DONE, 0.45f);//bomb icon
 			
-			if(game.helper_bomb_total > 0 && game.tutorial_state >= GameTutorial.BOMBALERT){
+			if(game.helper_bomb_total > 0 && game.tutorial_state >= TutorialState.DONE){
 				c = HSBColor.ConvertToColor(Random.Range(game.cp.ui_hue2 - 0.01f, game.cp.ui_hue2 + 0.01f), game.cp.ui_sat_hi, game.cp.ui_bri_hi);
 				game.DrawQuadUI(pos, LARGE_STRING, LARGE_STRING, c, Random.Range(0.55f, 0.55f + game.cp.ui_flicker * 0.5f), 21);
 				DrawStringLarge(game.helper_bomb_usable.ToString(), pos, 0.3f + game.helper_bomb_flash * 0.1f, StringOffset.CENTER, c * (1f + game.helper_bomb_flash * 0.5f));
@@ -606,7 +606,7 @@ namespace Ralvelia{
 			
 			pos.y = position.y - (UnityCamera.HEIGHT - LARGE_STRING + ramp);
 			pos.x = position.x + (UnityCamera.WIDTH - LARGE_STRING);
-			SelectAndDrawIconButton(pos, 74, 1, game.tutorial_state < GameTutorial.BOMBALERT, 0.45f);//pause icon
+			SelectAndDrawIconButton(pos, 74, 1, game.tutorial_state < TutorialState.DONE, 0.45f);//pause icon
 			
 			pos.x = position.x;
 			float s_flash = game.score_flash;
@@ -630,7 +630,7 @@ namespace Ralvelia{
 			DrawStringLarge(RUtility.ConvertToScore(game.game_score), pos, 0.5f + s_flash * 0.1f, StringOffset.CENTER, c2);
 
 			// The spawn counter appears only after the first tutorial step.
-			if(game.tutorial_state > GameTutorial.START){
+			if(game.tutorial_state > TutorialState.MATCH){
 				c = game.C_ui_bg1;
 				pos.x = position.x - (UnityCamera.WIDTH - 30);
 				game.DrawQuadUI(pos, 15, 15, c, 0.3f, 55);
@@ -1780,7 +1780,7 @@ namespace Ralvelia{
 			// During the first tutorial step, every pivot pulses until one is highlighted.
 			// tut_highlight decays to 0 while a pivot is highlighted and rises back to 1 while
 			// none is.
-			if(game.tutorial_state == GameTutorial.START){
+			if(game.tutorial_state == TutorialState.MATCH){
 				anim_state = (anim_state + RGame.FRAMETIME_ACTUAL * 2.0f) % (2.0f * Mathf.PI);
 				if(current_highlight){
 					tut_highlight *= 0.95f;
