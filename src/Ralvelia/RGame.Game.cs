@@ -244,9 +244,9 @@ namespace Ralvelia
                                     // Finalize the rotation and assume it went OK...
                                     if (grid.FinalizeRotate(gs_col, gs_row, gs_x, gs_y))
                                     {
-                                        // Blocks drop only once the tutorial is past DONE, so
-                                        // tutorial turns never add new cells.
-                                        if (tutorial_state > TutorialState.DONE)
+                                        // Blocks drop once the tutorial is past MATCH ("BLOCK
+                                        // DROPS ACTIVATED"), so only the first turns add no cells.
+                                        if (tutorial_state > TutorialState.MATCH)
                                         {
                                             grid.spawn_count = SPAWN_COUNT;
                                         }
@@ -600,8 +600,7 @@ namespace Ralvelia
 
         /// <summary>
         /// This is the bonus for a given number of cells. 6 gives 1, 7 gives 3, 8 gives 6 and 9
-        /// gives 10. Any other count uses 15 + (10 - cells) * 5, so 5 gives 40, 10 gives 15 and 11
-        /// gives 10.
+        /// gives 10. Any bigger count uses 15 + (cells - 10) * 5, so 10 gives 15 and 11 gives 20.
         /// </summary>
         public int BonusScore(int cells)
         {
@@ -616,7 +615,7 @@ namespace Ralvelia
                 case 9:
                     return 10;
                 default:
-                    return 15 + ((10 - cells) * 5);
+                    return 15 + ((cells - 10) * 5);
             }
         }
         #endregion
