@@ -23,12 +23,12 @@ namespace Ralvelia
 
 			switch (sector)
 			{
-			case 0: return new Color(b, t, p, 1f);
-			case 1: return new Color(q, b, p, 1f);
-			case 2: return new Color(p, b, t, 1f);
-			case 3: return new Color(p, q, b, 1f);
-			case 4: return new Color(t, p, b, 1f);
-			default: return new Color(b, p, q, 1f);
+			case 0: return new Color(b, t, p);
+			case 1: return new Color(q, b, p);
+			case 2: return new Color(p, b, t);
+			case 3: return new Color(p, q, b);
+			case 4: return new Color(t, p, b);
+			default: return new Color(b, p, q);
 			}
 		}
 	}

@@ -116,9 +116,10 @@ namespace Ralvelia {
     
     // Set what our new default platform is.
     public void InitPlatform() {
-      // InitGameServices calls this, so after sign-in setup the platform is always NONE, which
-      // sends RateTheGame to no branch and OpenDeveloperList to its default page.
-      platform = GamePlatform.NONE;
+      // The store follows the device: Google Play on Android, the App Store on iOS, else NONE,
+      // which sends RateTheGame to no branch and OpenDeveloperList to its default page.
+      platform = Application.platform == RuntimePlatform.Android ? GamePlatform.GOOGLE
+        : Application.platform == RuntimePlatform.IPhonePlayer ? GamePlatform.IOS : GamePlatform.NONE;
     }
 
     // Shortcut.

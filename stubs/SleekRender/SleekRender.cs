@@ -4,9 +4,8 @@ using UnityEngine;
 
 namespace SleekRender
 {
-	public class SleekRenderSettings
+	public class SleekRenderSettings : Object
 	{
-		public string name;
 	}
 
 	public class SleekRenderPostProcess : MonoBehaviour

@@ -24,7 +24,6 @@ namespace UnityEngine
 		readonly List<Component> components = new List<Component>();
 
 		public Transform transform { get; private set; }
-		public GameObject gameObject { get { return this; } }
 
 		public GameObject(string name)
 		{
@@ -176,7 +175,6 @@ namespace UnityEngine
 				t1 = Math.Min(t1, b);
 				if (t0 > t1) return false;
 			}
-			hitInfo.distance = t0;
 			hitInfo.point = ray.origin + ray.direction * t0;
 			return true;
 		}

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None,
 		Return,
 		Escape,
 		Space,
@@ -69,7 +68,6 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		WindowsEditor,
 		IPhonePlayer,
 		Android
 	}

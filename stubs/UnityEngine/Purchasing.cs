@@ -35,7 +35,6 @@ namespace UnityEngine.Purchasing
 	public class ProductDefinition
 	{
 		public string id { get; internal set; }
-		public ProductType type { get; internal set; }
 	}
 
 	public class ProductMetadata
@@ -58,9 +57,7 @@ namespace UnityEngine.Purchasing
 
 	public class PurchaseEventArgs
 	{
-		public Product purchasedProduct { get; private set; }
-
-		public PurchaseEventArgs(Product purchasedProduct) { this.purchasedProduct = purchasedProduct; }
+		public Product purchasedProduct { get; internal set; }
 	}
 
 	public class StandardPurchasingModule : IPurchasingModule
@@ -76,7 +73,7 @@ namespace UnityEngine.Purchasing
 
 		public ConfigurationBuilder AddProduct(string id, ProductType type)
 		{
-			products.Add(new ProductDefinition { id = id, type = type });
+			products.Add(new ProductDefinition { id = id });
 			return this;
 		}
 	}
