@@ -140,14 +140,21 @@ public sealed class GameRun : IDisposable
 	/// <summary>The main menu of a player who has done the tutorial, the daily reward collected.</summary>
 	public static GameRun OnMenu(int seed = 1)
 	{
+		GameRun run = TutorialDone(seed);
+		run.Tap(new Vector2(0f, 30f), 40);
+		Assert.Equal(1, run.game.menu_sub_state);
+		return run;
+	}
+
+	/// <summary>The program started again on the saved data of a player who has done the tutorial.</summary>
+	public static GameRun TutorialDone(int seed = 1)
+	{
 		GameRun run = new GameRun(seed);
 		run.Frames(40);
 		run.game.tutorial_state = TutorialState.DONE;
 		run.game.grid_save_main.is_valid = false;
 		run.Restart(seed);
 		run.Frames(40);
-		run.Tap(new Vector2(0f, 30f), 40);
-		Assert.Equal(1, run.game.menu_sub_state);
 		return run;
 	}
 

@@ -93,12 +93,8 @@ public class MenuTests
 	[Fact]
 	public void TheDailyRewardIsOfferedOnceADayAndItsAdDoublesIt()
 	{
-		using (GameRun run = new GameRun())
+		using (GameRun run = GameRun.TutorialDone())
 		{
-			run.Frames(40);
-			run.game.tutorial_state = TutorialState.DONE;
-			run.Restart();
-			run.Frames(40);
 			RGame g = run.game;
 			Assert.Equal(5, g.menu_sub_state);
 			int gems = g.game_gems, bombs = g.helper_bomb_total;

@@ -30,12 +30,8 @@ public class StartTests
 	[Fact]
 	public void SavedDataWithTutorialDoneOpensTheMenuWithTheDailyReward()
 	{
-		using (GameRun run = new GameRun())
+		using (GameRun run = GameRun.TutorialDone())
 		{
-			run.Frames(60);
-			run.game.tutorial_state = TutorialState.DONE;
-			run.Restart();
-			run.Frames(60);
 			Assert.Equal(GameState.GS_MAIN_MENU, run.game.game_state);
 			Assert.Equal(5, run.game.menu_sub_state);
 		}

@@ -146,7 +146,7 @@ namespace Ralvelia {
     public void Destroy(bool play_effect, bool game_over = false) {
       if(play_effect) {
         if(type != CellType.EMPTY && !game_over) {
-          // sound_destroy caps this sound and the HUNDRED_COMBOS progress at once per reset of
+          // sound_destroy caps this sound and the BLOCKS_DESTROYED progress at once per reset of
           // that counter; each play raises the shared pitch by about 0.067.
           if(game.sound_destroy < 1) {
             game.achievements.AchieveAdd((int)AchieveType.BLOCKS_DESTROYED);

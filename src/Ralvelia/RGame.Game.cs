@@ -150,7 +150,7 @@ namespace Ralvelia
 
                         if (!game_lost)
                         {
-                            // Input is taken only while the grid is IDLE. Falls, spawns and
+                            // Input is taken only while the grid is READY. Falls, spawns and
                             // destroys finish before the next move.
                             if (grid.grid_state == GridState.READY)
                             {

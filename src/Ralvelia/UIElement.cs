@@ -591,7 +591,7 @@ namespace Ralvelia{
 			pos.y = position.y - (UnityCamera.HEIGHT - LARGE_STRING + ramp);
 			pos.x = position.x - (UnityCamera.WIDTH - LARGE_STRING);
 			// The bomb button greys out and ignores taps until bombs are usable and the tutorial
-			// has reached BOMBALERT.
+			// has reached DONE.
 			SelectAndDrawIconButton(pos, 63, 0, game.helper_bomb_usable <= 0 || game.tutorial_state < TutorialState.DONE, 0.45f);//bomb icon
 			
 			if(game.helper_bomb_total > 0 && game.tutorial_state >= TutorialState.DONE){
