@@ -1,6 +1,8 @@
 // The start: plays Unity's part for the game on commands read from stdin, one a line (see README).
 using System;
 using System.Globalization;
+using System.Reflection;
+using Ralvelia;
 using UnityEngine;
 
 public static class Program
@@ -16,7 +18,7 @@ public static class Program
 			switch (w[0])
 			{
 				case "seed": UnityEngine.Random.InitState(int.Parse(w[1], CultureInfo.InvariantCulture)); break;
-				case "frames": player.Frames(int.Parse(w[1], CultureInfo.InvariantCulture)); break;
+				case "frames": player.Frames(int.Parse(w[1], CultureInfo.InvariantCulture)); Console.WriteLine(Status(player)); break;
 				case "touch": player.Touch(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture)); break;
 				case "release": player.Release(); break;
 				case "key": player.Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); break;
@@ -28,5 +30,35 @@ public static class Program
 		}
 		player.Quit();
 		return 0;
+	}
+
+	/// <summary>
+	/// What the screen shows after a run of frames, read from the game as Unity's inspector
+	/// would: the state, the counters, the board (rows from the bottom) and the popups' texts.
+	/// </summary>
+	static string Status(UnityPlayer player)
+	{
+		RGame g = (RGame)typeof(UnityManager).GetField("game", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player.manager);
+		string board = string.Empty;
+		for (int r = 0; r < Grid.MAX_ROWS; r++)
+		{
+			board += r > 0 ? "/" : string.Empty;
+			for (int c = 0; c < Grid.MAX_COLUMNS; c++)
+			{
+				Cell cell = g.grid.cells[c, r];
+				board += cell.type == CellType.EMPTY ? "." : cell.type == CellType.NORMAL ? cell.c_idx.ToString() : cell.type.ToString().Substring(0, 1);
+			}
+		}
+		string shown = string.Empty;
+		foreach (UIElement e in g.ui_manager[1].ui_element)
+		{
+			if (e.alive && !e.fade_die && e.type >= UIElementType.POPUP_COMBO && e.type <= UIElementType.POPUP_SCORE2)
+			{
+				shown += " | " + (e.display_string + " " + e.display_string2).Trim();
+			}
+		}
+		int sub = g.game_state == GameState.GS_GAMEPLAY ? g.game_sub_state : g.menu_sub_state;
+		return "[frame " + Time.frameCount + "] " + g.game_state + " " + sub + (g.paused ? " paused" : string.Empty) + " score " + g.game_score
+			+ " gems " + g.game_gems + " bombs " + g.helper_bomb_total + "/" + g.helper_bomb_usable + " board " + board + shown;
 	}
 }
