@@ -58,7 +58,9 @@ public static class Program
 			}
 		}
 		int sub = g.game_state == GameState.GS_GAMEPLAY ? g.game_sub_state : g.menu_sub_state;
+		BGType bg = g.bg_temp_timer > 0f && g.bg_temp_type < BGType.NUM ? g.bg_temp_type : g.bg_type;
 		return "[frame " + Time.frameCount + "] " + g.game_state + " " + sub + (g.paused ? " paused" : string.Empty) + " score " + g.game_score
-			+ " gems " + g.game_gems + " bombs " + g.helper_bomb_total + "/" + g.helper_bomb_usable + " board " + board + shown;
+			+ " gems " + g.game_gems + " bombs " + g.helper_bomb_total + "/" + g.helper_bomb_usable + " palette " + g.cp.name + " bg " + bg
+			+ " board " + board + shown;
 	}
 }

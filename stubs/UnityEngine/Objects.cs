@@ -283,6 +283,6 @@ namespace UnityEngine
 
 		public static void Log(object message) { Console.WriteLine(message); }
 
-		public static void LogError(object message) { Console.WriteLine("ERROR: " + message); }
+		public static void LogError(object message) { Console.WriteLine(message); }
 	}
 }
