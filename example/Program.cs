@@ -1,7 +1,6 @@
 // The start: plays Unity's part for the game on commands read from stdin, one a line (see README).
 using System;
 using System.Globalization;
-using System.Reflection;
 using Ralvelia;
 using UnityEngine;
 
@@ -38,7 +37,7 @@ public static class Program
 	/// </summary>
 	static string Status(UnityPlayer player)
 	{
-		RGame g = (RGame)typeof(UnityManager).GetField("game", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player.manager);
+		RGame g = player.game;
 		string board = string.Empty;
 		for (int r = 0; r < Grid.MAX_ROWS; r++)
 		{

@@ -1,6 +1,8 @@
 // Plays Unity's part for the game: builds what the scene would hold, sends the engine's messages to
 // UnityManager and runs frames at 60 per second, with the touches and keys it is given.
 using System;
+using System.Reflection;
+using Ralvelia;
 using SleekRender;
 using UnityEngine;
 
@@ -55,6 +57,12 @@ public class UnityPlayer
 		}
 
 		manager_object.SendMessage("Awake");
+	}
+
+	/// <summary>The game the manager runs, read from its private field as Unity's inspector would.</summary>
+	public RGame game
+	{
+		get { return (RGame)typeof(UnityManager).GetField("game", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager); }
 	}
 
 	static Material BlankMaterial(string name)

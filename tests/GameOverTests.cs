@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Ralvelia;
 using UnityEngine;
 using Xunit;

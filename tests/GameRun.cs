@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using Ralvelia;
 using UnityEngine;
 using Xunit;
@@ -29,10 +28,7 @@ public sealed class GameRun : IDisposable
 		player = new UnityPlayer(this.data_path);
 	}
 
-	public RGame game
-	{
-		get { return (RGame)typeof(UnityManager).GetField("game", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player.manager); }
-	}
+	public RGame game { get { return player.game; } }
 
 	public string Log { get { return log.ToString(); } }
 

@@ -1,4 +1,3 @@
-using System.IO;
 using Ralvelia;
 using UnityEngine;
 using Xunit;
