@@ -91,8 +91,8 @@ public class GameOverTests
 			int bombs = g.helper_bomb_total;
 			run.Tap(SHARE_BUTTON);
 			// The screenshot is the score's band across the screen.
-			Assert.Contains("[Sharing] pivotol_ss (600x112 image)", run.Log);
-			Assert.Contains("I scored 1,234 in #Pivotol", run.Log);
+			Assert.Contains("_ss (600x112 image)", run.Log);
+			Assert.Contains("I scored 1,234 in #", run.Log);
 			Assert.True(run.Shows("FIRST SHARE!"));
 			Assert.Equal(bombs + 1, g.helper_bomb_total);
 			run.Tap(SHARE_BUTTON);

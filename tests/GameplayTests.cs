@@ -240,12 +240,19 @@ public class BombPauseAndResumeTests
 
 			run.Restart();
 			run.Frames(40);
-			run.Tap(Vector2.zero, 60);
+			run.Tap(Vector2.zero, 120);
 			g = run.game;
 			Assert.True(run.Shows("LOADING GRID!"));
 			Assert.Equal(board, run.Board());
 			Assert.Equal(score, g.game_score);
 			Assert.Equal(spawn, g.SPAWN_COUNT);
+			Assert.Equal(0f, g.score_flash);
+
+			// The first bomb drops none of a new game's blocks on the restored board.
+			int before = Blocks(run);
+			run.Tap(BOMB_BUTTON);
+			run.Settle();
+			Assert.True(Blocks(run) <= before);
 		}
 	}
 }

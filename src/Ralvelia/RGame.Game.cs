@@ -84,9 +84,12 @@ namespace Ralvelia
                             AddBGFlash(1.0f);
                             grid.Start();
                             LoadGridSaveData(grid_save_main);
-                            // READY rather than SPAWNING, so the restored board is not filled with
-                            // new blocks and judged lost on its first update.
+                            // READY rather than SPAWNING, with the new game's drops unqueued, so the
+                            // restored board is not filled with new blocks and judged lost.
+                            grid.spawn_count = 0;
                             grid.grid_state = GridState.READY; // Prevent immediate Game Over
+                            // The loaded score is not a gain.
+                            prev_score = game_score;
                             ui_manager[1].CreateUIElement(SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, "LOADING GRID!", "LET'S CONTINUE!", 2.5f);
                             game_lost = false;
                             game_sub_state = 1;

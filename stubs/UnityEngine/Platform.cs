@@ -76,7 +76,7 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static bool isEditor = false;
-		public static string identifier = "com.ralvelia.pivotol";
+		public static string identifier = "com.example.game";
 		public static int targetFrameRate = -1;
 
 		/// <summary>Set by the host: the folder for saved data.</summary>
