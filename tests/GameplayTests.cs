@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using Ralvelia;
 using UnityEngine;
 using Xunit;
@@ -117,6 +118,40 @@ public class GameplayTests
 		}
 	}
 
+	[Fact]
+	public void AGroupOfTenShowsBothLayersOfTheUltraComboBlastAndDropsADestroyer()
+	{
+		using (GameRun run = GameRun.InGame())
+		{
+			RGame g = run.game;
+			run.SetBoard(".....", ".....", ".....", ".....", "12312", "31231", "23120", "00000", "00100");
+			g.grid.spawns_til_gray = 100;
+			g.SPAWN_COUNT = 0;
+			run.Drag(1, 0, 1);
+			run.Frames(20);
+			Assert.True(run.Shows("ULTRA-COMBO!!!"));
+			foreach (AtlasIndex0 layer in new[] { AtlasIndex0.GRADIENT_UD, AtlasIndex0.GRADIENT_EFFECT3 })
+			{
+				Assert.Contains(g.particle_ui.particle, p => p.alive && p.tex_index == (int)layer);
+			}
+			run.Settle();
+			Assert.Contains('w', run.Board());
+		}
+	}
+
+	[Fact]
+	public void PopupsFreedAfterThePoolWasFullLeaveRoomForNewOnes()
+	{
+		using (GameRun run = GameRun.InGame())
+		{
+			UIManager ui = run.game.ui_manager[1];
+			while (ui.CreateUIElement(RGame.SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "FULL", string.Empty, 0.1f) >= 0) { }
+			run.Frames(60);
+			Assert.True(ui.CreateUIElement(RGame.SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "AGAIN", string.Empty, 1f) >= 0);
+			Assert.True(run.Shows("AGAIN"));
+		}
+	}
+
 	[Theory]
 	[InlineData('b', 3, "BLASTER", 10)]
 	[InlineData('w', 6, "DESTROYER", 11)]
@@ -172,6 +207,20 @@ public class BombPauseAndResumeTests
 			run.Settle();
 			Assert.Equal(1, g.helper_bomb_total);
 			Assert.Equal(board, run.Board());
+		}
+	}
+
+	[Fact]
+	public void TheBlastFindsBlocksAboveOnesAlreadyMarked()
+	{
+		using (GameRun run = GameRun.InGame())
+		{
+			Grid grid = run.game.grid;
+			run.SetBoard(".....", ".....", ".....", ".....", ".....", "0....", "1....", "2....", "3....");
+			grid.cells[0, 0].delayed_destroy = grid.cells[0, 1].delayed_destroy = true;
+			Task blast = Task.Run(() => grid.DelayedDestroyRandomColumnCells(2));
+			Assert.True(blast.Wait(5000));
+			Assert.True(grid.cells[0, 2].delayed_destroy && grid.cells[0, 3].delayed_destroy);
 		}
 	}
 

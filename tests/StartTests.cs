@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Ralvelia;
@@ -24,6 +25,26 @@ public class StartTests
 
 			run.player.Quit();
 			Assert.True(File.Exists(Path.Combine(run.data_path, "PlayerPrefs.txt")));
+		}
+	}
+
+	[Fact]
+	public void TheColoursReadTheSameOnADeviceThatWritesDecimalsWithAComma()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			using (GameRun run = new GameRun())
+			{
+				run.Frames(1);
+				Assert.Equal("NEON", run.game.cp.name);
+				Assert.Equal(0.75f, run.game.cp.swirl_hue1);
+			}
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
 		}
 	}
 

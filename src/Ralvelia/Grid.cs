@@ -649,8 +649,8 @@ namespace Ralvelia {
 		}
 
 		public bool FinalizeSlide(int col2, int row2, int x, int y) {
-			// Adding 16 keeps the modulo non-negative for a negative x, so x of -3 gives 5.
-			int total_spots = (x + 16) % 8;
+			// Adding 15 keeps the modulo non-negative for a negative x, so x of -3 gives 2.
+			int total_spots = (x + 15) % MAX_COLUMNS;
 			if(total_spots != 0) {
 				RotateRow(row2, total_spots);
 				RotateRow(row2 + 1, total_spots);
@@ -660,11 +660,11 @@ namespace Ralvelia {
 		}
 
 		/// <summary>
-		/// All eight cells are copied out before any is written, so a shifted cell never reads a
+		/// All five cells are copied out before any is written, so a shifted cell never reads a
 		/// value already overwritten in this call.
 		/// </summary>
 		public void RotateRow(int row, int spots) {
-			Cell c, c1, c2, c3, c4, c5, c6, c7;
+			Cell c, c1, c2, c3, c4;
 			Cell t;
 			t = new Cell(game);
 			t.Copy(cells[0, row]);
@@ -676,28 +676,16 @@ namespace Ralvelia {
 			t3.Copy(cells[3, row]);
 			Cell t4 = new Cell(game);
 			t4.Copy(cells[4, row]);
-			Cell t5 = new Cell(game);
-			t5.Copy(cells[5, row]);
-			Cell t6 = new Cell(game);
-			t6.Copy(cells[6, row]);
-			Cell t7 = new Cell(game);
-			t7.Copy(cells[7, row]);
-			c = cells[(spots + 0) % 8, row];
-			c1 = cells[(spots + 1) % 8, row];
-			c2 = cells[(spots + 2) % 8, row];
-			c3 = cells[(spots + 3) % 8, row];
-			c4 = cells[(spots + 4) % 8, row];
-			c5 = cells[(spots + 5) % 8, row];
-			c6 = cells[(spots + 6) % 8, row];
-			c7 = cells[(spots + 7) % 8, row];
+			c = cells[(spots + 0) % MAX_COLUMNS, row];
+			c1 = cells[(spots + 1) % MAX_COLUMNS, row];
+			c2 = cells[(spots + 2) % MAX_COLUMNS, row];
+			c3 = cells[(spots + 3) % MAX_COLUMNS, row];
+			c4 = cells[(spots + 4) % MAX_COLUMNS, row];
 			c.Copy(t);
 			c1.Copy(t1);
 			c2.Copy(t2);
 			c3.Copy(t3);
 			c4.Copy(t4);
-			c5.Copy(t5);
-			c6.Copy(t6);
-			c7.Copy(t7);
 		}
 		
 		public void MarkCellsRotating(int col, int row, bool rot) {
@@ -1067,20 +1055,20 @@ namespace Ralvelia {
 						total_count++;
 				int real_amt = Mathf.Min(total_count, count_per_column);
 				for(int i = 0; i < real_amt; i++) {
-					int rand = Random.Range(0, total_count);
+					int rand = Random.Range(0, MAX_ROWS);
 					bool destroyed = false;
 					if(cells[col, rand].type != CellType.EMPTY && !cells[col, rand].delayed_destroy) {
 						destroyed = true;
 						DelayedDestroy(cells[col, rand]);
 					}
 					else {
-						rand = (rand + 1) % total_count;
+						rand = (rand + 1) % MAX_ROWS;
 						if(cells[col, rand].type != CellType.EMPTY && !cells[col, rand].delayed_destroy) {
 							destroyed = true;
 							DelayedDestroy(cells[col, rand]);
 						}
 						else {
-							rand = (rand + 1) % total_count;
+							rand = (rand + 1) % MAX_ROWS;
 							if(cells[col, rand].type != CellType.EMPTY && !cells[col, rand].delayed_destroy) {
 								destroyed = true;
 								DelayedDestroy(cells[col, rand]);
@@ -1262,7 +1250,7 @@ namespace Ralvelia {
 				if(game.tutorial_state == TutorialState.MATCH)
 					game.FadeTutorials1();
 				if(wiper_count + bomb_count > spawn_count)
-					spawn_count = wiper_count + spawn_count;
+					spawn_count = wiper_count + bomb_count;
 			}			
 			DestroyAllMatchedCells();
 			return found_match;

@@ -86,7 +86,7 @@ namespace Ralvelia
             int idx = 0;
             for (int i = 0; i < 4; i++)
             {
-                iap_cost[idx] = game.iap_cost[idx].ToString();
+                iap_cost[i] = game.iap_cost[i].ToString();
             }
 
 			// Slots are filled in the order controller.products.all lists products. The bound

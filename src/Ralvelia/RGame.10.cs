@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.IO;
+using System.Globalization;
 
 namespace Ralvelia
 {
@@ -378,160 +379,158 @@ namespace Ralvelia
 							break;
 
 							case "swirl_hue1":
-								// float.Parse and int.Parse use the current culture. On a device
-								// whose culture uses ',' as the decimal separator, "0.5" can fail
-								// to parse or parse as a different number, and a throw here aborts
-								// the whole load.
-								p.swirl_hue1 = float.Parse(entry[1]);
+								// The file's decimals use '.', so they are read in the invariant
+								// culture whatever the device's; a throw here aborts the whole load.
+								p.swirl_hue1 = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "swirl_hue2":
-								p.swirl_hue2 = float.Parse(entry[1]);
+								p.swirl_hue2 = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "swirl_sat":
-								p.swirl_sat = float.Parse(entry[1]);
+								p.swirl_sat = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "swirl_bri":
-								p.swirl_bri = float.Parse(entry[1]);
+								p.swirl_bri = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "ui_hue1":
-								p.ui_hue1 = float.Parse(entry[1]);
+								p.ui_hue1 = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 							case "ui_hue1a":
-								p.ui_hue1a = float.Parse(entry[1]);
+								p.ui_hue1a = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 
 							case "ui_hue_center":
-								p.ui_hue_center = float.Parse(entry[1]);
+								p.ui_hue_center = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "ui_hue2a":
-								p.ui_hue2a = float.Parse(entry[1]);
+								p.ui_hue2a = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 							case "ui_hue2":
-								p.ui_hue2 = float.Parse(entry[1]);
+								p.ui_hue2 = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 							
 							case "ui_sat_hi":
-								p.ui_sat_hi = float.Parse(entry[1]);
+								p.ui_sat_hi = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "ui_sat_lo":
-								p.ui_sat_lo = float.Parse(entry[1]);
+								p.ui_sat_lo = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 							
 							
 							case "ui_bri_hi":
-								p.ui_bri_hi = float.Parse(entry[1]);
+								p.ui_bri_hi = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 							case "ui_bri_lo":
-								p.ui_bri_lo = float.Parse(entry[1]);
+								p.ui_bri_lo = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 							case "ui_flicker":
-								p.ui_flicker = float.Parse(entry[1]);
+								p.ui_flicker = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 
 
 							case "bg_bri1":
-								p.bg_bri1 = float.Parse(entry[1]);
+								p.bg_bri1 = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 							case "bg_bri2":
-								p.bg_bri2 = float.Parse(entry[1]);
+								p.bg_bri2 = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "bg_hue1":
-								p.bg_hue1 = float.Parse(entry[1]);
+								p.bg_hue1 = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 							case "bg_hue2":
-								p.bg_hue2 = float.Parse(entry[1]);
+								p.bg_hue2 = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 							case "bg_sat":
-								p.bg_sat = float.Parse(entry[1]);
+								p.bg_sat = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "bg_fx_bri":
-								p.bg_fx_bri = float.Parse(entry[1]);
+								p.bg_fx_bri = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "block_hue1":
-								p.block_hue[0] = float.Parse(entry[1]);
+								p.block_hue[0] = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "block_hue2":
-								p.block_hue[1] = float.Parse(entry[1]);
+								p.block_hue[1] = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "block_hue3":
-								p.block_hue[2] = float.Parse(entry[1]);
+								p.block_hue[2] = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "block_hue4":
-								p.block_hue[3] = float.Parse(entry[1]);
+								p.block_hue[3] = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "block_bri1":
-								p.block_bri_mod[0] = float.Parse(entry[1]);
+								p.block_bri_mod[0] = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "block_bri2":
-								p.block_bri_mod[1] = float.Parse(entry[1]);
+								p.block_bri_mod[1] = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "block_bri3":
-								p.block_bri_mod[2] = float.Parse(entry[1]);
+								p.block_bri_mod[2] = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "block_bri4":
-								p.block_bri_mod[3] = float.Parse(entry[1]);
+								p.block_bri_mod[3] = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 							
 
 							case "block_bri5":
-								p.block_bri_mod[4] = float.Parse(entry[1]);
+								p.block_bri_mod[4] = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "block_sat":
-								p.block_sat = float.Parse(entry[1]);
+								p.block_sat = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "block_bri":
-								p.block_bri = float.Parse(entry[1]);
+								p.block_bri = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "block_alpha":
-								p.block_alpha = float.Parse(entry[1]);
+								p.block_alpha = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "block_flash":
-								p.block_flash = float.Parse(entry[1]);
+								p.block_flash = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "inner_bri":
-								p.inner_bri = float.Parse(entry[1]);
+								p.inner_bri = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 							case "inner_sat":
-								p.inner_sat = float.Parse(entry[1]);
+								p.inner_sat = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "gray_bri":
-								p.gray_bri = float.Parse(entry[1]);
+								p.gray_bri = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "gray_flash":
-								p.gray_flash = float.Parse(entry[1]);
+								p.gray_flash = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "bomb_bri":
-								p.bomb_bri = float.Parse(entry[1]);
+								p.bomb_bri = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 
 							case "blind_bri":
-								p.blind_bri = float.Parse(entry[1]);
+								p.blind_bri = float.Parse(entry[1], CultureInfo.InvariantCulture);
 							break;
 							
 

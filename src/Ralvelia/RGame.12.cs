@@ -161,13 +161,13 @@ namespace Ralvelia {
     // Forces review of our achievments.
     public void ForcePreviousAchievements() {
       if(GameServicesActive()) {
-        // Achievement ids are built from the AchieveType name, so index i must match that enum's
-        // order and stay below the size of achieve_complete.
+        // Index i is an AchieveType and must stay below the size of achieve_complete and
+        // google_achieve.
         for(int i = 0; i < MAX_SCORES; i++) {
           if(achievements.achieve_complete[i]) {
-            // Reports only completed achievements, at 100 percent; the id is "PIVOTOL_" plus the
-            // enum name.
-            String steam_ach = "PIVOTOL_" + (AchieveType)i;
+            // Reports only completed achievements, at 100 percent, under the service's id, as
+            // SendGSAchievement does.
+            String steam_ach = google_achieve[i];
             Social.ReportProgress(steam_ach, 100.0f, null);
           }
         }

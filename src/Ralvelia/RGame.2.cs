@@ -252,9 +252,9 @@ namespace Ralvelia
         }
 
         /// <summary>
-        /// Draws a single cell. Rows grow downward because y is subtracted. The method writes c.pos
-        /// and may change c.wobble and the animation fields. overlay is true for the rotating
-        /// selector's copy and false for the base grid.
+        /// Draws a single cell. y points down the screen, so subtracting it stacks rows upward. The
+        /// method writes c.pos and may change c.wobble and the animation fields. overlay is true for
+        /// the rotating selector's copy and false for the base grid.
         /// </summary>
         public void DrawSoloBlock(Cell c, int col, int row, Vector2 center, bool overlay = true)
         {
@@ -890,7 +890,8 @@ namespace Ralvelia
                     UVs[index + 1].y = cur_font.text_left_top[ch].y;
                     quadIndex++;
                 }
-                position.x += cur_font.text_advance[ch] * scale;
+                if (ch < 256)
+                    position.x += cur_font.text_advance[ch] * scale;
             }
         }
 
@@ -910,7 +911,8 @@ namespace Ralvelia
             for (i = 0; i < s.Length; i++)
             {
                 ch = (int)s[i];
-                position.x -= cur_font.text_advance[ch] * scale;
+                if (ch < 256)
+                    position.x -= cur_font.text_advance[ch] * scale;
             }
             x = position.x;
             int index;
@@ -940,7 +942,8 @@ namespace Ralvelia
                     UVs[index + 1].y = cur_font.text_left_top[ch].y;
                     quadIndex++;
                 }
-                position.x += cur_font.text_advance[ch] * scale;
+                if (ch < 256)
+                    position.x += cur_font.text_advance[ch] * scale;
             }
         }
     }

@@ -32,7 +32,8 @@ namespace Ralvelia
 				string_character = (int) s[i];
 				
 				//find the new draw position to center align the string
-				position.x -= cur_font.text_advance[string_character] * scale * 0.5f;
+				if(string_character < 256)
+					position.x -= cur_font.text_advance[string_character] * scale * 0.5f;
 			}
 			
 			
@@ -84,7 +85,8 @@ namespace Ralvelia
 				}
 
 				//find the new draw position to center align the string
-				position.x += cur_font.text_advance[string_character] * scale;
+				if(string_character < 256)
+					position.x += cur_font.text_advance[string_character] * scale;
 			}
 		}
 		

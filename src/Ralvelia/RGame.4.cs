@@ -421,7 +421,7 @@ namespace Ralvelia
             position.x -= middle_w * 0.5f;
             position.y -= middle_h * 0.5f;
 
-            if (quadIndex < numTotalQuads - 2)
+            if (quadIndex < numTotalQuads - 3)
             {
 
                 //Upper horzontal quad

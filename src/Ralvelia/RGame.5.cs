@@ -133,11 +133,12 @@ public partial class RGame {
             music_fade_amt = Mathf.Max(0, music_fade_amt);
         }
         // The fade is reset to 1 when the queued track starts, so volume returns to full with the
-        // new track. music_next_track is left as is here.
+        // new track, and the queue is cleared so a later MusicFadeOut stays silent.
         if ( music_fade_amt <= 0 && music_next_track != -1) {
             music_fade_out = false;
             music_fade_amt = 1f;
             music_cur_track = music_next_track;
+            music_next_track = -1;
             audio.PlayMusic(music_cur_track, false);
         }
     }

@@ -328,9 +328,9 @@ namespace Ralvelia
       rpe.rot_speed2 = 0;
       rpe.friction = 0;
       rpe.tex = AtlasIndex0.GRADIENT_UD;
+      particle_ui.EmitParticles(pos, rpe);
 
-      // This reassigns every field the first descriptor set, so the values above do not reach the
-      // emitted particle.
+      // The second layer reuses the descriptor, so the colours set above carry into it.
       rpe.color_fade_speed = 0;
       rpe.color_randomize = false;
       rpe.emit_angle = rot;

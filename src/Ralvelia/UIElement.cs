@@ -206,9 +206,9 @@ namespace Ralvelia{
 			}
 		}
 		/// <summary>
-		/// Fades alpha by fade_speed in whichever direction is set. An element is retired, and its
-		/// popup slot freed, only when it is fading out, has reached zero alpha and was marked by
-		/// FadeAndDie.
+		/// Fades alpha by fade_speed in whichever direction is set. An element is retired only when
+		/// it is fading out, has reached zero alpha and was marked by FadeAndDie, which has already
+		/// freed its popup slot.
 		/// </summary>
 		public void Update(){
 			if(fade_in){
@@ -283,6 +283,7 @@ namespace Ralvelia{
 			if(!fade_die){
 				if(type == UIElementType.POPUP_COMBO || type == UIElementType.POPUP_SMALL){
 					game.popup_slot[slot_idx] = false;
+					slot_idx = -1;
 				}
 			}
 			fade_die = true;

@@ -62,6 +62,8 @@ namespace Ralvelia
 				}
 				sort_used[n] = false;
 			}
+			// Slots freed by the recount can be used again.
+			FindNextElement();
 				
 			int idx;
 			int min;
