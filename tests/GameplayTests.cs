@@ -211,7 +211,7 @@ public class BombPauseAndResumeTests
 	}
 
 	[Fact]
-	public void TheBlastFindsBlocksAboveOnesAlreadyMarked()
+	public async Task TheBlastFindsBlocksAboveOnesAlreadyMarked()
 	{
 		using (GameRun run = GameRun.InGame())
 		{
@@ -219,7 +219,7 @@ public class BombPauseAndResumeTests
 			run.SetBoard(".....", ".....", ".....", ".....", ".....", "0....", "1....", "2....", "3....");
 			grid.cells[0, 0].delayed_destroy = grid.cells[0, 1].delayed_destroy = true;
 			Task blast = Task.Run(() => grid.DelayedDestroyRandomColumnCells(2));
-			Assert.True(blast.Wait(5000));
+			Assert.Same(blast, await Task.WhenAny(blast, Task.Delay(5000)));
 			Assert.True(grid.cells[0, 2].delayed_destroy && grid.cells[0, 3].delayed_destroy);
 		}
 	}
