@@ -190,7 +190,7 @@ namespace Ralvelia {
 					destroy_frames = 10 + destroy_count * 4;
 					DelayedDestroyEffect();
 					if(last_gasp) {
-						game.audio.PlayCue(27, 0.5F, 0.5F);
+						game.audio.PlayCue((int)SoundEffect.sweep4, 0.5F, 0.5F);
 						game.ui_manager[1].CreateUIElement(RGame.SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "SAVED!", "THAT WAS CLOSE", 2, 0);
 						last_gasp = false;
 					}
@@ -281,7 +281,7 @@ namespace Ralvelia {
 					game.score_slot = 0;
 					prev_score = game.game_score;
 					if(last_ready_destroy_count >= 15 && !ignore_destroy_count) {
-						game.audio.PlayCue(28, 0.3F + last_ready_destroy_count * 0.01F, 0.2F);
+						game.audio.PlayCue((int)SoundEffect.swype1, 0.3F + last_ready_destroy_count * 0.01F, 0.2F);
 						game.achievements.AchieveMax(11, last_ready_destroy_count);
 						game.ui_manager[1].CreateUIElement(RGame.SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, game.GetGoodString(last_ready_destroy_count) + "!", last_ready_destroy_count + " BLOCKS DESTROYED", 2 + last_ready_destroy_count * 0.02F, 0);
 					}
@@ -379,10 +379,10 @@ namespace Ralvelia {
 			float danger_vol = 0.7F;
 			if(new_level > game.danger_level)
 				danger_vol = 1F;
-			game.audio.PlayCue(39, 0.7F * danger_vol, 0.1F);
-			game.audio.PlayCue(37, 0.7F * danger_vol, 0.1F);
+			game.audio.PlayCue((int)SoundEffect.ui_toggle1, 0.7F * danger_vol, 0.1F);
+			game.audio.PlayCue((int)SoundEffect.ui_hit2, 0.7F * danger_vol, 0.1F);
 			if(new_level == 2)
-				game.audio.PlayCue(31, 0.7F * danger_vol, 0.1F);
+				game.audio.PlayCue((int)SoundEffect.swype_hit1, 0.7F * danger_vol, 0.1F);
 		}
 		                      
 		public int GetMinHeight() {
@@ -766,11 +766,11 @@ namespace Ralvelia {
 					break;
 				}
 
-				game.audio.PlayCue(31, 0.5F, 0.2F);
-				game.audio.PlayCue(31, 0.5F, -0.4F);
-				game.audio.PlayCue(43, 0.6F, -0.4F);
-				game.audio.PlayCue(43, 0.6F, 0.2F);
-				game.audio.PlayCue(30, 0.8F, 0.2F);
+				game.audio.PlayCue((int)SoundEffect.swype_hit1, 0.5F, 0.2F);
+				game.audio.PlayCue((int)SoundEffect.swype_hit1, 0.5F, -0.4F);
+				game.audio.PlayCue((int)SoundEffect.ui_touch1, 0.6F, -0.4F);
+				game.audio.PlayCue((int)SoundEffect.ui_touch1, 0.6F, 0.2F);
+				game.audio.PlayCue((int)SoundEffect.swype3, 0.8F, 0.2F);
 				return true;
 			}
 			else {
@@ -783,7 +783,7 @@ namespace Ralvelia {
 				c2.delayed_wobble += 20;
 				c3.delayed_wobble += 20;
 				// No rotate
-				game.audio.PlayCue(44, 0.5F, 0);
+				game.audio.PlayCue((int)SoundEffect.ui_touch2, 0.5F, 0);
 			}
 			return false;
 		}
@@ -1197,15 +1197,15 @@ namespace Ralvelia {
 							combo_count++;
 							if(touch_count >= 10) {
 								wiper_count++;
-								game.audio.PlayCue(40, 0.6F, 0.2F);
-								game.audio.PlayCue(13, 0.6F, 0.25F);
+								game.audio.PlayCue((int)SoundEffect.ui_toggle2, 0.6F, 0.2F);
+								game.audio.PlayCue((int)SoundEffect.destroy_special1a, 0.6F, 0.25F);
 								game.ui_manager[1].CreateUIElement(RGame.SCREEN_CENTER, 7000, UIElementType.POPUP_COMBO, "ULTRA-COMBO!!!", "DESTROYER INCOMING", 2, 1);
 								game.achievements.AchieveAdd(5);
 							}
 							else if(touch_count >= 8) {
 								bomb_count++;
-								game.audio.PlayCue(40, 0.4F, 0.1F);
-								game.audio.PlayCue(15, 0.55F, 0);
+								game.audio.PlayCue((int)SoundEffect.ui_toggle2, 0.4F, 0.1F);
+								game.audio.PlayCue((int)SoundEffect.destroy_special4, 0.55F, 0);
 								game.ui_manager[1].CreateUIElement(RGame.SCREEN_CENTER, 7000, UIElementType.POPUP_COMBO, "SUPER-COMBO!", "BLASTER INCOMING", 1.5F, 0);
 								game.achievements.AchieveAdd(4);
 							}

@@ -112,8 +112,8 @@ namespace Ralvelia {
             c_idx = UnityEngine.Random.Range(0,4);
           }
         } else {
-          game.audio.PlayCue(20,0.7f,-0.25f);
-          game.audio.PlayCue(20,0.6f,0.25f);
+          game.audio.PlayCue((int)SoundEffect.spawn3,0.7f,-0.25f);
+          game.audio.PlayCue((int)SoundEffect.spawn3,0.6f,0.25f);
           c_idx = 4;
         }
 

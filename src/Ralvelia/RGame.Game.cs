@@ -30,21 +30,21 @@ namespace Ralvelia
                     SPAWN_COUNT = 7;
                     AnalyticsEvent1("difficulty", "count", SPAWN_COUNT);
                     ui_manager[1].CreateUIElement(SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, "LEVEL UP!", "7 BLOCK DROPS", 2.5f);
-                    audio.PlayCue(17, 0.5f, 0.2f);
+                    audio.PlayCue((int)SoundEffect.difficulty2, 0.5f, 0.2f);
                 }
                 else if (game_score >= 500 && SPAWN_COUNT == 7)
                 {
                     SPAWN_COUNT = 8;
                     AnalyticsEvent1("difficulty", "count", SPAWN_COUNT);
                     ui_manager[1].CreateUIElement(SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, "LEVEL UP!", "8 BLOCK DROPS", 2.5f);
-                    audio.PlayCue(17, 0.6f, 0.3f);
+                    audio.PlayCue((int)SoundEffect.difficulty2, 0.6f, 0.3f);
                 }
                 else if (game_score >= 1000 && SPAWN_COUNT == 8)
                 {
                     SPAWN_COUNT = 9;
                     AnalyticsEvent1("difficulty", "count", SPAWN_COUNT);
                     ui_manager[1].CreateUIElement(SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, "MAX LEVEL!!!", "9 BLOCK DROPS", 2.5f);
-                    audio.PlayCue(17, 0.7f, 0.4f);
+                    audio.PlayCue((int)SoundEffect.difficulty2, 0.7f, 0.4f);
                 }
             }
             // This updates every frame, even while paused, so a change is never reported twice.
@@ -193,9 +193,9 @@ namespace Ralvelia
                                             // warning.
                                             danger_level = 0;
 
-                                            audio.PlayCue(34, 1, 0.1f);
-                                            audio.PlayCue(26, 1, 0.5f);
-                                            audio.PlayCue(26, 1, 0.0f);
+                                            audio.PlayCue((int)SoundEffect.total1a, 1, 0.1f);
+                                            audio.PlayCue((int)SoundEffect.sweep3, 1, 0.5f);
+                                            audio.PlayCue((int)SoundEffect.sweep3, 1, 0.0f);
                                         }
                                         else if (menu_selection == 2)
                                         {
@@ -300,9 +300,9 @@ namespace Ralvelia
                             game_sub_state = 3;
                             state_timer = 0;
 
-                            audio.PlayCue(33, 0.7f, -0.2f);
-                            audio.PlayCue(18, 0.8f, -0.2f);
-                            audio.PlayCue(15, 0.7f, 0.2f);
+                            audio.PlayCue((int)SoundEffect.total1, 0.7f, -0.2f);
+                            audio.PlayCue((int)SoundEffect.gameover2, 0.8f, -0.2f);
+                            audio.PlayCue((int)SoundEffect.destroy_special4, 0.7f, 0.2f);
 
 
 
@@ -565,10 +565,10 @@ namespace Ralvelia
                                 "REVIVAL!", "SUPER BOMB ACTIVATED!",
                                 2.5f);
 
-                            audio.PlayCue(34, 1, -0.2f);
-                            audio.PlayCue(26, 0.8f, 0.5f);
-                            audio.PlayCue(26, 0.8f, -0.5f);
-                            audio.PlayCue(35, 1, -0.5f);
+                            audio.PlayCue((int)SoundEffect.total1a, 1, -0.2f);
+                            audio.PlayCue((int)SoundEffect.sweep3, 0.8f, 0.5f);
+                            audio.PlayCue((int)SoundEffect.sweep3, 0.8f, -0.5f);
+                            audio.PlayCue((int)SoundEffect.total2, 1, -0.5f);
 
                             game_sub_state = 2;
                         }

@@ -71,7 +71,7 @@ namespace Ralvelia
                               camera.PlayShake( CameraShakeType.QUICK_EXPLOSION, 0.5f, false );
                               AddBGFlash( 0.6f );
                               PlayUIToggle ();
-                              audio.PlayCue(26, 0.7f, 0.3f);
+                              audio.PlayCue((int)SoundEffect.sweep3, 0.7f, 0.3f);
                            }
                            else if( cp_cost[ cp_unlocks ] <= game_gems ) //locked
                            {
@@ -187,7 +187,7 @@ namespace Ralvelia
                         state_timer = FADE_TIME;
                         achievements.AchieveMax( (int)AchieveType.COLOR_UNLOCKED, cp_unlocks );
                         PlayUIHit();
-                        audio.PlayCue(26, 0.7f, 0.3f);
+                        audio.PlayCue((int)SoundEffect.sweep3, 0.7f, 0.3f);
                         break;
                      
                      // No thanks
@@ -274,7 +274,7 @@ namespace Ralvelia
                               LoadBG( true );
                               camera.PlayShake( CameraShakeType.QUICK_EXPLOSION, 0.5f, false );
                               AddBGFlash( 0.6f );
-                              audio.PlayCue(26, 0.7f, 0.3f);
+                              audio.PlayCue((int)SoundEffect.sweep3, 0.7f, 0.3f);
                               PlayUIToggle();
                            }
                            else if( bg_cost[ bg_unlocks ] <= game_gems ) //locked
@@ -287,7 +287,7 @@ namespace Ralvelia
                               // unchanged until the purchase goes through.
                               LoadBGTemp( (BGType)menu_selection );
                               PlayUIToggle();
-                              audio.PlayCue(26, 0.7f, 0.3f);
+                              audio.PlayCue((int)SoundEffect.sweep3, 0.7f, 0.3f);
                            }
                            else //not enough gems
                            {
@@ -374,7 +374,7 @@ namespace Ralvelia
                         state_timer = FADE_TIME;
                         achievements.AchieveMax( (int)AchieveType.BG_UNLOCKED, bg_unlocks );
                         PlayUIHit();
-                        audio.PlayCue(26, 0.7f, 0.3f);
+                        audio.PlayCue((int)SoundEffect.sweep3, 0.7f, 0.3f);
                         break;
                      
                      // No thanks

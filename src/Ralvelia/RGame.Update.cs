@@ -637,18 +637,18 @@ public partial class RGame {
 	}
 
     public void PlayUIHit() {
-		audio.PlayCue ( 36, 0.9f, -0.1f );
-        audio.PlayCue ( 9, 0.4f, -0.1f );
+		audio.PlayCue ( (int)SoundEffect.ui_hit1, 0.9f, -0.1f );
+        audio.PlayCue ( (int)SoundEffect.destroy4, 0.4f, -0.1f );
     }
 
     public void PlayUIToggle() {
-        audio.PlayCue ( 39, 0.8f, 0f );
-        audio.PlayCue ( 36, 0.3f, 0.1f );
+        audio.PlayCue ( (int)SoundEffect.ui_toggle1, 0.8f, 0f );
+        audio.PlayCue ( (int)SoundEffect.ui_hit1, 0.3f, 0.1f );
     }
 
     public void PlayUINegative() {
-        audio.PlayCue ( 36, 0.5f, -0.2f );
-        audio.PlayCue ( 44, 0.25f, -0.2f );
+        audio.PlayCue ( (int)SoundEffect.ui_hit1, 0.5f, -0.2f );
+        audio.PlayCue ( (int)SoundEffect.ui_touch2, 0.25f, -0.2f );
     }
 
     /// <summary>
@@ -663,10 +663,10 @@ public partial class RGame {
             mouse_menu_selection = -1;
             if ( start_menu_selection != menu_selection && menu_selection != -1 ){
                 if ( game_state == GameState.GS_GAMEPLAY && !paused && menu_selection >= 100 ) {
-                    audio.PlayCue ( 42, 1f, 0.1f );
-                    audio.PlayCue ( 43, 0.15f, 0.2f );
+                    audio.PlayCue ( (int)SoundEffect.ui_touch, 1f, 0.1f );
+                    audio.PlayCue ( (int)SoundEffect.ui_touch1, 0.15f, 0.2f );
                 } else {
-                    audio.PlayCue ( 42, 1f );
+                    audio.PlayCue ( (int)SoundEffect.ui_touch, 1f );
                 }
                 return true;
             }

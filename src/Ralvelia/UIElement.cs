@@ -369,8 +369,8 @@ namespace Ralvelia{
 					game.helper_bomb_usable ++;
 					game.helper_bomb_flash = 1.0f;
 					anim_state = 0.0f;
-					game.audio.PlayCue(28, 0.5f, 0.5f + game.helper_bomb_usable * 0.1f);
-					game.audio.PlayCue(21, 0.4f, game.helper_bomb_usable * 0.2f);
+					game.audio.PlayCue((int)SoundEffect.swype1, 0.5f, 0.5f + game.helper_bomb_usable * 0.1f);
+					game.audio.PlayCue((int)SoundEffect.spawn4, 0.4f, game.helper_bomb_usable * 0.2f);
 				}
 			}
 			else if(anim_frame <= 3 && anim_state > 1.0f){
