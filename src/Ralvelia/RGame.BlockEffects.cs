@@ -579,8 +579,8 @@ namespace Ralvelia {
 			e.decay2 = 8f;
 			e.dual_fade = -1;
 			// ratio is reused here as the glow size. It starts at 20 and grows with the countdown,
-			// scaled by GS_MOVE. The upper size is 1.25 times the lower.
-			ratio = 20 + ratio * RGame.GS_MOVE;
+			// by 40 a unit. The upper size is 1.25 times the lower.
+			ratio = 20 + ratio * 40;
 			e.start_scale1 = new Vector2(ratio, ratio);
 			ratio *= 1.25f;
 			e.start_scale2 = new Vector2(ratio, ratio);

@@ -280,7 +280,7 @@ namespace Ralvelia
                     {
                         h = HSBColor.ConvertToColor(UnityEngine.Random.Range(cp.ui_hue1a, cp.ui_hue2a) % 1, cp.ui_sat_hi, cp.ui_bri_hi);
                         s = GRID_SZD * 0.98f;
-                        DrawQuadUI(pos, s, s, h, 0.2f, WATCH_GEMS, false);
+                        DrawQuadUI(pos, s, s, h, 0.2f, 50, false);
                     }
                     break;
                 case CellType.NORMAL:
@@ -294,11 +294,11 @@ namespace Ralvelia
                     // wobble to a random value between 0 and 10.
                     if (c.rotating && !overlay)
                     {
-                        DrawQuadUI(pos, s * 1.15f, s * 1.15f, h, UnityEngine.Random.Range(0.4f, 0.6f), WATCH_GEMS, false);
+                        DrawQuadUI(pos, s * 1.15f, s * 1.15f, h, UnityEngine.Random.Range(0.4f, 0.6f), 50, false);
                         DrawQuadUI(pos, s, s, h, UnityEngine.Random.Range(0.15f, 0.2f), 6, false);
                         if (!game_manager.low_power)
                         {
-                            DrawQuadUI(pos, s * 1.4f, s * 1.4f, h, UnityEngine.Random.Range(FADE_TIME, 0.3f), 20, false);
+                            DrawQuadUI(pos, s * 1.4f, s * 1.4f, h, UnityEngine.Random.Range(0.25f, 0.3f), 20, false);
                         }
                         c.wobble = Mathf.Max(UnityEngine.Random.Range(0f, 10f), c.wobble);
                     }
@@ -366,9 +366,9 @@ namespace Ralvelia
                                 for (i = 0; i < 5; i++)
                                 {
                                     h = HSBColor.ConvertToColor((cp.ui_hue1a + i * (cp.ui_hue2a - cp.ui_hue1a) * 0.2f) % 1, cp.ui_sat_hi, cp.ui_bri_lo);
-                                    s2 = 1.35f - ((i / 5f + c.anim_amt1) % 1f) * FADE_TIME;
+                                    s2 = 1.35f - ((i / 5f + c.anim_amt1) % 1f) * 0.25f;
                                     rnd = (i / 5f + c.anim_amt1) % 1f;
-                                    DrawQuadUI(pos, sx * s2, sy * s2, h, rnd, WATCH_GEMS, false);
+                                    DrawQuadUI(pos, sx * s2, sy * s2, h, rnd, 50, false);
                                 }
                             }
                             h = HSBColor.ConvertToColor(UnityEngine.Random.Range(cp.ui_hue1a, cp.ui_hue1a + cp.gray_flash) % 1, cp.ui_sat_hi, cp.ui_bri_lo);
@@ -437,7 +437,7 @@ namespace Ralvelia
                         h.r *= UnityEngine.Random.Range(g2, g1);
                         h.g *= UnityEngine.Random.Range(g2, g1);
                         h.b *= UnityEngine.Random.Range(g2, g1);
-                        DrawQuadUI(pos, sx * 1.1f, sy * 1.1f, h * (((cp.additive) ? 1.3f : 1.2f) + w2 * 0.3f), frame_alpha, WATCH_GEMS, false);
+                        DrawQuadUI(pos, sx * 1.1f, sy * 1.1f, h * (((cp.additive) ? 1.3f : 1.2f) + w2 * 0.3f), frame_alpha, 50, false);
 
                         if (c.type == CellType.BOMB)
                         {
@@ -446,7 +446,7 @@ namespace Ralvelia
                         }
                         else if (c.type == CellType.WIPER)
                         {
-                            DrawQuadUI(pos, sx * 1f, sy * 1f, h * (cp.bomb_bri + w2 * 0.2f), frame_alpha, WATCH_GEMS, false);
+                            DrawQuadUI(pos, sx * 1f, sy * 1f, h * (cp.bomb_bri + w2 * 0.2f), frame_alpha, 50, false);
                             if (!cp.additive)
                             {
                                 DrawQuadUIRotated(pos, sx * 1.6f, sy * 1.6f, c.anim_amt1 * 2 - c.anim_amt2 * 2, h * (cp.bomb_bri * 0.5f), UnityEngine.Random.Range(0.65f, 0.7f) * frame_alpha, 14);
@@ -588,7 +588,7 @@ namespace Ralvelia
                 SwapDrawing(url[2], url[1]);
                 if (Mathf.Abs(skew_diff) > 0.001f)
                 {
-                    float hl = GRID_SZ * UnityEngine.Random.Range(FADE_TIME, 0.3f);
+                    float hl = GRID_SZ * UnityEngine.Random.Range(0.25f, 0.3f);
                     CreatePivotSubtle(center, hl, Mathf.Abs(skew_diff), (skew_diff < 0));
                 }
             }

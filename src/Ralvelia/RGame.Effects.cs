@@ -130,9 +130,8 @@ namespace Ralvelia
       // This burst runs at right angles to the outline burst above, so its angle uses the opposite
       // choice of up_down.
       rpe.emit_angle = up_down ? 0 : 90;
-      // In low-power mode this is the largest saving, at 30 particles. Otherwise it uses the
-      // MAX_MSP count.
-      rpe.emit_count = game_manager.low_power ? 30 : MAX_MSP;
+      // In low-power mode this is the largest saving, at 30 particles instead of 40.
+      rpe.emit_count = game_manager.low_power ? 30 : 40;
       rpe.emit_shape = ParticleEmitShape.BOX;
       rpe.emit_pattern = ParticleEmitPattern.BILINEAR;
       rpe.shape_scale = new Vector2(25f,35);
@@ -197,7 +196,7 @@ namespace Ralvelia
       rpe.decay1 = 4f;
       rpe.decay2 = 6f; 
       rpe.dual_fade = -1;
-      rpe.start_scale1 = new Vector2(200,RGame.GS_MOVE);
+      rpe.start_scale1 = new Vector2(200,40);
       rpe.start_scale2 = new Vector2(300,50);
       rpe.growth1 = new Vector2(2f, 0.2f);
       rpe.growth2 = new Vector2(3f, 0.1f);

@@ -30,13 +30,13 @@ namespace Ralvelia
 				font_info.char_infos[i].yoffset = 0;
 				font_info.char_infos[i].xadvance = 0;
 			}
-			font_info.char_infos[RINGx0_SEGMENTS].x = 793;
-			font_info.char_infos[RINGx0_SEGMENTS].y = 71;
-			font_info.char_infos[RINGx0_SEGMENTS].width = 2;
-			font_info.char_infos[RINGx0_SEGMENTS].height = 3;
-			font_info.char_infos[RINGx0_SEGMENTS].xoffset = -1;
-			font_info.char_infos[RINGx0_SEGMENTS].yoffset = 116;
-			font_info.char_infos[RINGx0_SEGMENTS].xadvance = 30;
+			font_info.char_infos[32].x = 793;
+			font_info.char_infos[32].y = 71;
+			font_info.char_infos[32].width = 2;
+			font_info.char_infos[32].height = 3;
+			font_info.char_infos[32].xoffset = -1;
+			font_info.char_infos[32].yoffset = 116;
+			font_info.char_infos[32].xadvance = 30;
 			
 			font_info.char_infos[33].x = 750;
 			font_info.char_infos[33].y = 338;
@@ -386,7 +386,7 @@ namespace Ralvelia
 			font_info.char_infos[79].y = 440;
 			font_info.char_infos[79].width = 102;
 			font_info.char_infos[79].height = 78;
-			font_info.char_infos[79].xoffset = MAX_MSP;
+			font_info.char_infos[79].xoffset = 40;
 			font_info.char_infos[79].yoffset = 14;
 			font_info.char_infos[79].xadvance = 93;
 			
@@ -507,7 +507,7 @@ namespace Ralvelia
 			font_info.char_infos[97].width = 80;
 			font_info.char_infos[97].height = 60;
 			font_info.char_infos[97].xoffset = 39;
-			font_info.char_infos[97].yoffset = RINGx0_SEGMENTS;
+			font_info.char_infos[97].yoffset = 32;
 			font_info.char_infos[97].xadvance = 75;
 			
 			font_info.char_infos[98].x = 712;
@@ -523,7 +523,7 @@ namespace Ralvelia
 			font_info.char_infos[99].width = 85;
 			font_info.char_infos[99].height = 60;
 			font_info.char_infos[99].xoffset = 39;
-			font_info.char_infos[99].yoffset = RINGx0_SEGMENTS;
+			font_info.char_infos[99].yoffset = 32;
 			font_info.char_infos[99].xadvance = 75;
 			
 			font_info.char_infos[100].x = 188;
@@ -539,7 +539,7 @@ namespace Ralvelia
 			font_info.char_infos[101].width = 80;
 			font_info.char_infos[101].height = 60;
 			font_info.char_infos[101].xoffset = 39;
-			font_info.char_infos[101].yoffset = RINGx0_SEGMENTS;
+			font_info.char_infos[101].yoffset = 32;
 			font_info.char_infos[101].xadvance = 75;
 			
 			font_info.char_infos[102].x = 152;
@@ -555,7 +555,7 @@ namespace Ralvelia
 			font_info.char_infos[103].width = 94;
 			font_info.char_infos[103].height = 87;
 			font_info.char_infos[103].xoffset = 30;
-			font_info.char_infos[103].yoffset = RINGx0_SEGMENTS;
+			font_info.char_infos[103].yoffset = 32;
 			font_info.char_infos[103].xadvance = 75;
 			
 			font_info.char_infos[104].x = 642;
@@ -603,7 +603,7 @@ namespace Ralvelia
 			font_info.char_infos[109].width = 120;
 			font_info.char_infos[109].height = 60;
 			font_info.char_infos[109].xoffset = 35;
-			font_info.char_infos[109].yoffset = RINGx0_SEGMENTS;
+			font_info.char_infos[109].yoffset = 32;
 			font_info.char_infos[109].xadvance = 111;
 			
 			font_info.char_infos[110].x = 87;
@@ -611,7 +611,7 @@ namespace Ralvelia
 			font_info.char_infos[110].width = 84;
 			font_info.char_infos[110].height = 60;
 			font_info.char_infos[110].xoffset = 35;
-			font_info.char_infos[110].yoffset = RINGx0_SEGMENTS;
+			font_info.char_infos[110].yoffset = 32;
 			font_info.char_infos[110].xadvance = 75;
 			
 			font_info.char_infos[111].x = 423;
@@ -619,7 +619,7 @@ namespace Ralvelia
 			font_info.char_infos[111].width = 80;
 			font_info.char_infos[111].height = 60;
 			font_info.char_infos[111].xoffset = 39;
-			font_info.char_infos[111].yoffset = RINGx0_SEGMENTS;
+			font_info.char_infos[111].yoffset = 32;
 			font_info.char_infos[111].xadvance = 75;
 			
 			font_info.char_infos[112].x = 568;
@@ -627,7 +627,7 @@ namespace Ralvelia
 			font_info.char_infos[112].width = 94;
 			font_info.char_infos[112].height = 87;
 			font_info.char_infos[112].xoffset = 25;
-			font_info.char_infos[112].yoffset = RINGx0_SEGMENTS;
+			font_info.char_infos[112].yoffset = 32;
 			font_info.char_infos[112].xadvance = 75;
 			
 			font_info.char_infos[113].x = 0;
@@ -635,7 +635,7 @@ namespace Ralvelia
 			font_info.char_infos[113].width = 85;
 			font_info.char_infos[113].height = 87;
 			font_info.char_infos[113].xoffset = 39;
-			font_info.char_infos[113].yoffset = RINGx0_SEGMENTS;
+			font_info.char_infos[113].yoffset = 32;
 			font_info.char_infos[113].xadvance = 75;
 			
 			font_info.char_infos[114].x = 505;
@@ -643,7 +643,7 @@ namespace Ralvelia
 			font_info.char_infos[114].width = 80;
 			font_info.char_infos[114].height = 60;
 			font_info.char_infos[114].xoffset = 35;
-			font_info.char_infos[114].yoffset = RINGx0_SEGMENTS;
+			font_info.char_infos[114].yoffset = 32;
 			font_info.char_infos[114].xadvance = 66;
 			
 			font_info.char_infos[115].x = 587;
@@ -651,7 +651,7 @@ namespace Ralvelia
 			font_info.char_infos[115].width = 80;
 			font_info.char_infos[115].height = 60;
 			font_info.char_infos[115].xoffset = 39;
-			font_info.char_infos[115].yoffset = RINGx0_SEGMENTS;
+			font_info.char_infos[115].yoffset = 32;
 			font_info.char_infos[115].xadvance = 75;
 			
 			font_info.char_infos[116].x = 728;
@@ -667,7 +667,7 @@ namespace Ralvelia
 			font_info.char_infos[117].width = 85;
 			font_info.char_infos[117].height = 60;
 			font_info.char_infos[117].xoffset = 39;
-			font_info.char_infos[117].yoffset = RINGx0_SEGMENTS;
+			font_info.char_infos[117].yoffset = 32;
 			font_info.char_infos[117].xadvance = 75;
 			
 			font_info.char_infos[118].x = 669;
@@ -675,7 +675,7 @@ namespace Ralvelia
 			font_info.char_infos[118].width = 79;
 			font_info.char_infos[118].height = 60;
 			font_info.char_infos[118].xoffset = 45;
-			font_info.char_infos[118].yoffset = RINGx0_SEGMENTS;
+			font_info.char_infos[118].yoffset = 32;
 			font_info.char_infos[118].xadvance = 75;
 			
 			font_info.char_infos[119].x = 577;
@@ -683,7 +683,7 @@ namespace Ralvelia
 			font_info.char_infos[119].width = 95;
 			font_info.char_infos[119].height = 60;
 			font_info.char_infos[119].xoffset = 37;
-			font_info.char_infos[119].yoffset = RINGx0_SEGMENTS;
+			font_info.char_infos[119].yoffset = 32;
 			font_info.char_infos[119].xadvance = 84;
 			
 			font_info.char_infos[120].x = 477;
@@ -691,7 +691,7 @@ namespace Ralvelia
 			font_info.char_infos[120].width = 98;
 			font_info.char_infos[120].height = 60;
 			font_info.char_infos[120].xoffset = 35;
-			font_info.char_infos[120].yoffset = RINGx0_SEGMENTS;
+			font_info.char_infos[120].yoffset = 32;
 			font_info.char_infos[120].xadvance = 84;
 			
 			font_info.char_infos[121].x = 87;
@@ -699,7 +699,7 @@ namespace Ralvelia
 			font_info.char_infos[121].width = 83;
 			font_info.char_infos[121].height = 87;
 			font_info.char_infos[121].xoffset = 41;
-			font_info.char_infos[121].yoffset = RINGx0_SEGMENTS;
+			font_info.char_infos[121].yoffset = 32;
 			font_info.char_infos[121].xadvance = 75;
 			
 			font_info.char_infos[122].x = 173;
@@ -707,7 +707,7 @@ namespace Ralvelia
 			font_info.char_infos[122].width = 84;
 			font_info.char_infos[122].height = 60;
 			font_info.char_infos[122].xoffset = 37;
-			font_info.char_infos[122].yoffset = RINGx0_SEGMENTS;
+			font_info.char_infos[122].yoffset = 32;
 			font_info.char_infos[122].xadvance = 75;
   		}
 		

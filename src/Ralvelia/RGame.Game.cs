@@ -25,7 +25,7 @@ namespace Ralvelia
                 // This is an else-if chain that also tests the current SPAWN_COUNT, so each
                 // level-up fires exactly once and at most one step happens per frame. A big jump
                 // past two thresholds climbs the second step on a later score change.
-                if (game_score >= DAILY_REWARD_GEMS && SPAWN_COUNT == 6)
+                if (game_score >= 100 && SPAWN_COUNT == 6)
                 {
                     SPAWN_COUNT = 7;
                     AnalyticsEvent1("difficulty", "count", SPAWN_COUNT);
@@ -188,7 +188,7 @@ namespace Ralvelia
                                             camera.PlayShake(CameraShakeType.BOMB_EXPLOSION, 1.25f, false);
                                             AddBGFlash(1.0f);
 
-                                            CreateUIHelperActivate(new Vector2(-UnityCamera.WIDTH + GS_MOVE, -UnityCamera.HEIGHT + GS_MOVE));
+                                            CreateUIHelperActivate(new Vector2(-UnityCamera.WIDTH + 40, -UnityCamera.HEIGHT + 40));
                                             // Clearing space with a bomb also clears the danger
                                             // warning.
                                             danger_level = 0;
@@ -647,9 +647,9 @@ namespace Ralvelia
             // (so you don't have to replay the tutorial when you add new tutorials!)
             best_score = LocalGetInt("BS", best_score);
             tutorial_turns = LocalGetInt("TTRNS", tutorial_turns);
-            // tutorial_turns is at least best_score / DAILY_REWARD_GEMS by integer division. A
+            // tutorial_turns is at least best_score / 100 by integer division. A
             // player with a high best score counts as having played enough turns.
-            tutorial_turns = Mathf.Max(tutorial_turns, best_score / DAILY_REWARD_GEMS);
+            tutorial_turns = Mathf.Max(tutorial_turns, best_score / 100);
 
             game_gems = LocalGetInt("GG", game_gems);
             helper_bomb_total = LocalGetInt("HPC", helper_bomb_total);

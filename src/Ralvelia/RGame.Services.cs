@@ -161,9 +161,7 @@ namespace Ralvelia {
     // Forces review of our achievments.
     public void ForcePreviousAchievements() {
       if(GameServicesActive()) {
-        // Index i is an AchieveType and must stay below the size of achieve_complete and
-        // google_achieve.
-        for(int i = 0; i < MAX_SCORES; i++) {
+        for(int i = 0; i < (int)AchieveType.NUM_ACHIEVEMENTS; i++) {
           if(achievements.achieve_complete[i]) {
             // Reports only completed achievements, at 100 percent, under the service's id, as
             // SendGSAchievement does.

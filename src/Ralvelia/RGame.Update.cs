@@ -922,13 +922,13 @@ public partial class RGame {
                     AnalyticsEvent1 ( "info", "button", menu_selection);
                     RateTheGame();
                     PlayUIHit();
-                    AddBGFlash ( FADE_TIME );
+                    AddBGFlash ( 0.25f );
                     break;
                 case 1:
                     AnalyticsEvent1 ( "info", "button", menu_selection);
                     OpenDeveloperList();
                     PlayUIHit();
-                    AddBGFlash ( FADE_TIME );
+                    AddBGFlash ( 0.25f );
 
                     break;
                 case 2:

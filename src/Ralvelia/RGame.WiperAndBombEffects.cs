@@ -324,8 +324,8 @@ public partial class RGame {
 		rp.color_fade_speed = 0;
 		rp.color_randomize = true;
 		rp.emit_angle = 0;
-		// In low-power mode the count comes from MAX_MSP instead of 60.
-		rp.emit_count = game_manager.low_power ? MAX_MSP : 60;
+		// In low-power mode the count is 40 instead of 60.
+		rp.emit_count = game_manager.low_power ? 40 : 60;
 		rp.emit_shape = ParticleEmitShape.CIRCLE;
 		rp.emit_pattern = ParticleEmitPattern.RADIAL;
 		rp.shape_scale = new Vector2(30,30);
@@ -453,8 +453,7 @@ public partial class RGame {
 		rp.color_fade_speed = 0;
 		rp.color_randomize = true;
 		rp.emit_angle = 45;
-		// The streak count comes from MAX_SCORES.
-		rp.emit_count = MAX_SCORES;
+		rp.emit_count = 12;
 		rp.emit_shape = ParticleEmitShape.BOX;
 		rp.emit_pattern = ParticleEmitPattern.BILINEAR;
 		rp.shape_scale = new Vector2(30, 30);
@@ -475,7 +474,7 @@ public partial class RGame {
 		rp.friction = 0.01f;
 		rp.tex = AtlasIndex0.STREAK1;
 		// This is the same two-pass pattern as the sparkles, one pass per diagonal. Each pass
-		// emits the MAX_SCORES count, so the total is twice that.
+		// emits 12, so the total is 24.
 		particle_fg.EmitParticles(pos, rp);
 		rp.emit_angle = 135;
 		particle_fg.EmitParticles(pos, rp);
@@ -656,9 +655,9 @@ public partial class RGame {
 		rp.color_fade_speed = 0;
 		rp.color_randomize = true;
 		rp.emit_angle = 0;
-		// In low-power mode the count comes from WATCH_GEMS instead of 80. CIRCLE_EDGE spawns the
+		// In low-power mode the count is 50 instead of 80. CIRCLE_EDGE spawns the
 		// particles on the rim of a radius-20 circle rather than filling it.
-		rp.emit_count = game_manager.low_power ? WATCH_GEMS : 80;
+		rp.emit_count = game_manager.low_power ? 50 : 80;
 		rp.emit_shape = ParticleEmitShape.CIRCLE_EDGE;
 		rp.emit_pattern = ParticleEmitPattern.RADIAL;
 		rp.shape_scale = new Vector2(20,20);
