@@ -227,12 +227,11 @@ public class UnityAudioLayer : MonoBehaviour{
 	
 	
 	
-	//max tracks is 2 (music_clips[2!!!]
-	public AudioClip[] music_clips = new AudioClip[2];
+	public AudioClip[] music_clips = new AudioClip[(int)MusicClip.NUM_MUSIC_CLIPS];
 	/// <summary>
-	/// Indexed by MusicClip; only two tracks fit.
+	/// Indexed by MusicClip.
 	/// </summary>
-	float[] music_clips_volume = new float[2];
+	float[] music_clips_volume = new float[(int)MusicClip.NUM_MUSIC_CLIPS];
 	
 	AudioSource music_source;
 	AudioLowPassFilter music_filter;
@@ -262,7 +261,7 @@ public class UnityAudioLayer : MonoBehaviour{
 		music_clips_volume[(int)MusicClip.MENU] = 0.35f;
 		music_clips_volume[(int)MusicClip.GAMEPLAY1] = 0.35f;
 
-		for (int n=0; n<2; n++)
+		for (int n=0; n<(int)MusicClip.NUM_MUSIC_CLIPS; n++)
 		{
 			music_clips_volume[n] *= MUSIC_VOLUME_MODIFIER;
 		}

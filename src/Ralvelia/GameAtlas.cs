@@ -45,14 +45,14 @@ namespace Ralvelia
 
 				// Sprites after the first move in one pixel at left and top but keep their right
 				// edge: left 10, width 20, atlas 100 gives x from 0.11 to 0.29.
-				left_top[i].x = ((float)((coordinates[i].left)+border)) / (float)width;
-				left_top[i].y = 1.0f - ((float)((coordinates[i].top)+border)) / (float)height;
+				left_top[i].x = (coordinates[i].left + border) / width;
+				left_top[i].y = 1.0f - (coordinates[i].top + border) / height;
 				
-				sprite_size[i].x = ((float)(coordinates[i].width-border));
-				sprite_size[i].y = ((float)(coordinates[i].height-border));
+				sprite_size[i].x = coordinates[i].width - border;
+				sprite_size[i].y = coordinates[i].height - border;
 				
-				right_bottom[i].x = ((float)(sprite_size[i].x + coordinates[i].left)) / (float)width;
-				right_bottom[i].y = 1.0f - ((float)(sprite_size[i].y + coordinates[i].top)) / (float)height;
+				right_bottom[i].x = (sprite_size[i].x + coordinates[i].left) / width;
+				right_bottom[i].y = 1.0f - (sprite_size[i].y + coordinates[i].top) / height;
 			}
 		}
 

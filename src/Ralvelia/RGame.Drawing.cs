@@ -625,12 +625,12 @@ namespace Ralvelia
         }
         private void DrawUIBack()
         {
-            ui_manager[0].Draw();
+            ui_manager[(int)UILayerTypes.BACK].Draw();
         }
 
         private void DrawUITop()
         {
-            ui_manager[1].Draw();
+            ui_manager[(int)UILayerTypes.OVERLAY].Draw();
         }
 
         /// <summary>

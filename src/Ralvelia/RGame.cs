@@ -213,11 +213,7 @@ namespace Ralvelia
         public int mouse_menu_selection = -1;
         public int music_cur_track = -1;
         public int music_next_track = -1;
-        /// <summary>
-        /// Must hold MAX_SCORES entries; the length is written here as the literal 12 rather than
-        /// taken from the constant.
-        /// </summary>
-        public Score[] scores = new Score[12];
+        public Score[] scores = new Score[MAX_SCORES];
         /// <summary>
         /// Pitch steps added per index; the first four stay at base pitch. 0.05945 is about one
         /// semitone, because 2^(1/12) - 1 ≈ 0.0595.
@@ -353,7 +349,7 @@ namespace Ralvelia
             10
         };
         public int SPAWN_COUNT = 6;
-        public MSParticle[] msp = new MSParticle[40];
+        public MSParticle[] msp = new MSParticle[MAX_MSP];
         public UEColor[] C_block = new UEColor[5];
         public int cp_temp_idx = -1;
         public string google_lb = "LEADERBOARD_ID_PLACEHOLDER";
@@ -396,24 +392,23 @@ namespace Ralvelia
             particle_bg2 = new ParticleManager(this, 800);
             particle_fg = new ParticleManager(this, 2000);
             particle_ui = new ParticleManager(this, 1000);
-            // Replaces the array made by the field initializer so that every one of the 40 slots
-            // holds a live MSParticle; the initializer alone leaves all 40 null. The count matches
-            // MAX_MSP.
-            msp = new MSParticle[40];
-            for (int i = 0; i < 40; i++)
+            // Replaces the array made by the field initializer so that every one of the MAX_MSP
+            // slots holds a live MSParticle; the initializer alone leaves them all null.
+            msp = new MSParticle[MAX_MSP];
+            for (int i = 0; i < MAX_MSP; i++)
             {
                 msp[i] = new MSParticle();
             }
             camera = new GameCamera(this);
             grid = new Grid(this);
-            ui_manager = new UIManager[2];
+            ui_manager = new UIManager[(int)UILayerTypes.NUM_LAYER_TYPES];
             // Both UI managers are constructed before either is initialized, so Initialize on one
             // can reach the other through this game object without finding a null slot.
-            for (int j = 0; j < 2; j++)
+            for (int j = 0; j < (int)UILayerTypes.NUM_LAYER_TYPES; j++)
             {
                 ui_manager[j] = new UIManager(this);
             }
-            for (int k = 0; k < 2; k++)
+            for (int k = 0; k < (int)UILayerTypes.NUM_LAYER_TYPES; k++)
             {
                 ui_manager[k].Initialize(k);
             }

@@ -341,7 +341,7 @@ namespace Ralvelia
             if(time<0)
                 return "0:00";
 
-            int minute = (int)(time / ((float)60));
+            int minute = (int)(time / 60f);
             int second = (int)(time) - (minute * 60);
             string s;
             s = minute.ToString() + ":" + (second<10? "0" : string.Empty) + second.ToString();
