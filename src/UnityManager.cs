@@ -80,7 +80,7 @@ public class UnityManager : MonoBehaviour
 		iap_manager = new IAPManager(game);
 
 
-		num_render_layers = 4;
+		num_render_layers = (int)RenderLayers.NUM_RENDER_LAYERS;
 		render_layer = new GameObject[num_render_layers];
 		render_layer_script = new UnityRenderLayer[num_render_layers];
 		for (int n=0; n<num_render_layers; n++)
@@ -93,8 +93,8 @@ public class UnityManager : MonoBehaviour
 
 		
 
-		// Runs after the render layer components exist; it presumably calls InitRenderLayer on
-		// them.
+		// Runs after the render layer components exist; it connects them and calls
+		// InitRenderLayer on each.
 		game.InitDrawing();
 		
 

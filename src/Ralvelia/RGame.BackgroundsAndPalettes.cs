@@ -727,11 +727,11 @@ namespace Ralvelia
 
 				if(cp.additive)
 				{
-					url[2].SetMaterial(game_manager.add_material);
+					url[(int)RenderLayers.BASE_ADD].SetMaterial(game_manager.add_material);
 				}
 				else
 				{
-					url[2].SetMaterial(game_manager.base_material);
+					url[(int)RenderLayers.BASE_ADD].SetMaterial(game_manager.base_material);
 				}
 				
 				// sr_settings is indexed by the same palette index, so it needs at least as many
@@ -754,29 +754,29 @@ namespace Ralvelia
 			switch(bg_image)
 			{
 				case BGImage.fade_diagonal2:
-					url[0].SetTexture(game_manager.bg_textures[1]);
+					url[(int)RenderLayers.BG].SetTexture(game_manager.bg_textures[1]);
 				break;
 
 				case BGImage.fade_down1:
-					url[0].SetTexture(game_manager.bg_textures[2]);
+					url[(int)RenderLayers.BG].SetTexture(game_manager.bg_textures[2]);
 				break;
 
 				case BGImage.fade_side1:
-					url[0].SetTexture(game_manager.bg_textures[3]);
+					url[(int)RenderLayers.BG].SetTexture(game_manager.bg_textures[3]);
 				break;
 
 
 				
 				case BGImage.fade_up1:
-					url[0].SetTexture(game_manager.bg_textures[7]);
+					url[(int)RenderLayers.BG].SetTexture(game_manager.bg_textures[7]);
 				break;
 
 				case BGImage.vignette1:
-					url[0].SetTexture(game_manager.bg_textures[4]);
+					url[(int)RenderLayers.BG].SetTexture(game_manager.bg_textures[4]);
 				break;
 
 				case BGImage.vignette2:
-					url[0].SetTexture(game_manager.bg_textures[5]);
+					url[(int)RenderLayers.BG].SetTexture(game_manager.bg_textures[5]);
 				break;
 
 

@@ -28,7 +28,7 @@ namespace Ralvelia
 
             // The camera colour and the url[0] image get the same flash, so the two backgrounds
             // stay matched.
-            StartDrawing(url[0]);
+            StartDrawing(url[(int)RenderLayers.BG]);
             c = C_bg_image;
             if (bg_flash > 0)
             {
@@ -46,8 +46,8 @@ namespace Ralvelia
 
             // Both playfield layers are started so each begins at quad 0. url[1] is started
             // second, so it is the active layer when drawing begins.
-            StartDrawing(url[2]);
-            StartDrawing(url[1]);
+            StartDrawing(url[(int)RenderLayers.BASE_ADD]);
+            StartDrawing(url[(int)RenderLayers.BASE]);
 
             DrawParticlesBG();
             DrawGridFrame();
@@ -68,16 +68,16 @@ namespace Ralvelia
             // The swap stores url[1]'s quad count and continues url[2] from its own count. The
             // blocks may already have written into url[2] by this point. The following EndDrawing
             // therefore closes url[2], and the one after it closes url[1].
-            SwapDrawing(url[1], url[2]);
+            SwapDrawing(url[(int)RenderLayers.BASE], url[(int)RenderLayers.BASE_ADD]);
 
             DrawParticlesFG();
             EndDrawing();
-            SwapDrawing(url[2], url[1]);
+            SwapDrawing(url[(int)RenderLayers.BASE_ADD], url[(int)RenderLayers.BASE]);
             EndDrawing();
 
             // url[3] is drawn last, so the pause dimming covers the playfield, while the UI
             // particles and the top UI are drawn over the dimming.
-            StartDrawing(url[3]);
+            StartDrawing(url[(int)RenderLayers.UI]);
             PauseFade();
             DrawParticlesUI();
             DrawUITop();
@@ -428,7 +428,7 @@ namespace Ralvelia
                         // Glow quads go to url[2]. This swap must be matched by the swap back
                         // before the method returns, or later cells would draw into the wrong
                         // layer.
-                        SwapDrawing(url[1], url[2]);
+                        SwapDrawing(url[(int)RenderLayers.BASE], url[(int)RenderLayers.BASE_ADD]);
 
                         // The glow pass widens the flicker to ±25% of ui_flicker.
                         g1 = 1 + cp.ui_flicker * 0.25f;
@@ -492,7 +492,7 @@ namespace Ralvelia
                             DrawQuadUIRotated(pos, sx * 1.6f, sy * 1.6f, c.anim_amt2 * 2 - c.anim_amt1 * 2, h * 1.1f, UnityEngine.Random.Range(0.7f, 0.8f) * frame_alpha, 11);
                         }
 
-                        SwapDrawing(url[2], url[1]);
+                        SwapDrawing(url[(int)RenderLayers.BASE_ADD], url[(int)RenderLayers.BASE]);
                     }
                     break;
             }
@@ -537,12 +537,11 @@ namespace Ralvelia
                 // writes into url[1] and also into url[2], so each layer is rotated from its own
                 // start.
                 int old_index = quadIndex;
-                int v = url[2].quadIndex;
+                int v = url[(int)RenderLayers.BASE_ADD].quadIndex;
                 center.x += GRID_SZ * gs_col;
                 center.y += GRID_SZ * (gs_row * -1);
                 last_center = center;
 
-                float s = GRID_SZD * 3;
                 int i = gs_col;
                 int j = gs_row;
                 // The cells are first drawn at their unrotated grid positions, using the same
@@ -583,9 +582,9 @@ namespace Ralvelia
                 PreviousQuadsRotate(old_index, center, skewed_angle);
                 // Rotating url[2]'s quads needs that layer active, because the PreviousQuads
                 // methods act on the current buffers. The swap back restores url[1].
-                SwapDrawing(url[1], url[2]);
+                SwapDrawing(url[(int)RenderLayers.BASE], url[(int)RenderLayers.BASE_ADD]);
                 PreviousQuadsRotate(v, center, skewed_angle);
-                SwapDrawing(url[2], url[1]);
+                SwapDrawing(url[(int)RenderLayers.BASE_ADD], url[(int)RenderLayers.BASE]);
                 if (Mathf.Abs(skew_diff) > 0.001f)
                 {
                     float hl = GRID_SZ * UnityEngine.Random.Range(0.25f, 0.3f);
@@ -640,9 +639,9 @@ namespace Ralvelia
         /// </summary>
         public void InitAtlasUVs()
         {
-            atlas = new GameAtlas[1];
+            atlas = new GameAtlas[NUM_ATLASES];
             int i;
-            for (i = 0; i < 1; i++)
+            for (i = 0; i < NUM_ATLASES; i++)
             {
                 atlas[i] = new GameAtlas();
             }
@@ -653,8 +652,8 @@ namespace Ralvelia
                 atlas[0].names[i] = ((AtlasIndex0)i).ToString().ToLower();
             }
 
-            font = new FontInfo[1];
-            for (i = 0; i < 1; i++)
+            font = new FontInfo[NUM_FONTS];
+            for (i = 0; i < NUM_FONTS; i++)
             {
                 font[i] = new FontInfo();
             }
@@ -855,16 +854,13 @@ namespace Ralvelia
         /// </summary>
         public void DrawStringAlignLeft(string s, Vector2 position, float scale, Color c)
         {
-            Vector2 prev_pos = position;
-            float old_x = position.x;
-            int old_quadIndex = quadIndex;
             int ch = 0;
             position.y -= STRING_OFFSETY * scale;
             position.x += STRING_OFFSETX * scale;
             int i, index;
             for (i = 0; i < s.Length; i++)
             {
-                ch = (int)s[i];
+                ch = s[i];
                 if (s[i] != ' ' && ch < 256 && quadIndex < numTotalQuads)
                 {
                     index = quadIndex * 4;
@@ -901,24 +897,20 @@ namespace Ralvelia
         /// </summary>
         public void DrawStringAlignRight(string s, Vector2 position, float scale, Color c)
         {
-            Vector2 prev_pos = position;
-            float x;
-            int old_quadIndex = quadIndex;
             int ch = 0;
             position.y -= STRING_OFFSETY * scale;
             position.x += STRING_OFFSETX * scale;
             int i;
             for (i = 0; i < s.Length; i++)
             {
-                ch = (int)s[i];
+                ch = s[i];
                 if (ch < 256)
                     position.x -= cur_font.text_advance[ch] * scale;
             }
-            x = position.x;
             int index;
             for (i = 0; i < s.Length; i++)
             {
-                ch = (int)s[i];
+                ch = s[i];
                 if (s[i] != ' ' && ch < 256 && quadIndex < numTotalQuads)
                 {
                     index = quadIndex * 4;

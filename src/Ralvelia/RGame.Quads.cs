@@ -13,9 +13,6 @@ namespace Ralvelia
 		/// </summary>
 		public void DrawStringAlignCenter(string s, Vector2 position, float scale, Color c)
 		{
-			Vector2 drawPosition = position;
-			float draw_start_x_pos;
-			int quad_index = this.quadIndex;
 			int string_character = 0;
 			
 			//Offset the y position by the alignment offset
@@ -29,7 +26,7 @@ namespace Ralvelia
 			for(int i = 0; i < s.Length; ++i)
 			{
 				//FIND THE END POSITION OF THE STRING FIRST
-				string_character = (int) s[i];
+				string_character = s[i];
 				
 				//find the new draw position to center align the string
 				if(string_character < 256)
@@ -37,13 +34,10 @@ namespace Ralvelia
 			}
 			
 			
-			//reset position
-			draw_start_x_pos = position.x;
-			
 			//START DRAWING THE STRING
 			for(int i = 0; i < s.Length; ++i)
 			{
-				string_character = (int) s[i];
+				string_character = s[i];
 			
 				//skip spaces
 				if(s[i] == ' ' || string_character >= 256)

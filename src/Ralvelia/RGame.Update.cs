@@ -196,7 +196,6 @@ public partial class RGame {
     /// </summary>
     public void AddGems ( int gems ) {
 
-        int prev = game_gems;
         game_gems = Mathf.Min ( 99999, game_gems+ gems );
         gem_flash = Mathf.Min ( 3f, gem_flash + 1.5f );
         achievements.AchieveAddValue((int)AchieveType.GEMS_TOTAL, gems);
@@ -207,7 +206,6 @@ public partial class RGame {
     /// Spending more gems than held floors the total at zero instead of going negative.
     /// </summary>
     public void UseGems ( int gems ) {
-        int prev = game_gems;
         game_gems = Mathf.Max ( 0, game_gems- gems );
         gem_flash = Mathf.Min ( 3f, gem_flash + 1.5f );
         
@@ -219,7 +217,6 @@ public partial class RGame {
     /// </summary>
     public void AddBombs ( int bombs ) {
 
-        int prev = helper_bomb_total;
         helper_bomb_total = Mathf.Min ( 999, helper_bomb_total + bombs );
         helper_bomb_flash = Mathf.Min ( 3f, helper_bomb_flash + 1.5f );
 
@@ -239,7 +236,6 @@ public partial class RGame {
     /// zero.
     /// </summary>
     public void UseBomb ( ) {
-        int prev = helper_bomb_total;
         helper_bomb_usable = Mathf.Max ( 0, helper_bomb_usable - 1 );
         helper_bomb_total = Mathf.Max ( 0, helper_bomb_total- 1 );
         helper_bomb_flash = Mathf.Min ( 3f, helper_bomb_flash + 1.5f );

@@ -957,8 +957,8 @@ namespace Ralvelia
         /// </summary>
         public void InitDrawing()
         {
-            url = new UnityRenderLayer[4];
-            for (int i = 0; i < 4; i++)
+            url = new UnityRenderLayer[(int)RenderLayers.NUM_RENDER_LAYERS];
+            for (int i = 0; i < (int)RenderLayers.NUM_RENDER_LAYERS; i++)
             {
                 url[i] = game_manager.render_layer_script[i];
                 url[i].material = game_manager.base_material;
@@ -972,22 +972,22 @@ namespace Ralvelia
                 {
                 // Layer 0 is the background: fixed at a single step of 4 quads, using its own
                 // material.
-                case 0:
+                case (int)RenderLayers.BG:
                     url[i].X_STEPS = 1;
                     // The chained assignment sets both MIN and STEP to 4.
                     url[i].X_QUADS_MIN = (url[i].X_QUADS_STEP = 4);
                     url[i].material = game_manager.bg_material;
                     break;
-                case 1:
+                case (int)RenderLayers.BASE:
                     url[i].X_STEPS = 8;
                     break;
                 // Layer 2 uses the additive material, so anything drawn on it brightens what lies
                 // beneath it.
-                case 2:
+                case (int)RenderLayers.BASE_ADD:
                     url[i].X_STEPS = 6;
                     url[i].material = game_manager.add_material;
                     break;
-                case 3:
+                case (int)RenderLayers.UI:
                     url[i].X_STEPS = 10;
                     break;
                 }

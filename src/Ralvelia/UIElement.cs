@@ -656,7 +656,6 @@ namespace Ralvelia{
 			Vector2 pos = position;
 			float ramp = (1.0f - alpha) * (1.0f - alpha) * (1.0f - alpha) * 200;
 			float s_flash = anim_state;
-			int idx = game.quadIndex;
 			pos.x = position.x;
 			pos.y = position.y - (UnityCamera.HEIGHT - (UnityCamera.TALL? 100 : 50)) - ramp;
 			Color c, c2;
@@ -1444,14 +1443,11 @@ namespace Ralvelia{
 			game.DrawQuadBarUI(pos, 25, 200, c, 0.95f, 49);
 			pos.x -= 100;
 			Color c2;
-			bool highlight;
 			if(sfx){
 				SelectAndDrawIconButton(pos, 69, 2, false, 0.45f);//volume icon
-				highlight = (game.menu_selection == 2);
 			}
 			else{
 				SelectAndDrawIconButton(pos, 68, 3, false, 0.45f);//volume icon
-				highlight = (game.menu_selection == 3);
 			}
 			
 			c = HSBColor.ConvertToColor(game.cp.ui_hue_center, game.cp.ui_sat_lo, game.cp.ui_bri_lo);
