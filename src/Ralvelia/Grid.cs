@@ -5,7 +5,7 @@ namespace Ralvelia {
 		public static Vector2 GRID_CENTER = Vector2.zero;
 		public RGame game;
 		
-		public bool[] cell_incoming = new bool[5];
+		public bool[] cell_incoming = new bool[MAX_COLUMNS];
 		public const int MAX_COLUMNS = 5;
 		public const int MAX_ROWS = 9;
 		public Cell [,] cells = new Cell[MAX_COLUMNS, MAX_ROWS];
@@ -48,7 +48,7 @@ namespace Ralvelia {
 		}
 		
 		public void Clear() {
-			for(int col = 0; col < 5; col++)
+			for(int col = 0; col < MAX_COLUMNS; col++)
 				cell_incoming[col] = false;
 			for(int x = 0; x < MAX_COLUMNS; x++) 
 				for(int y = 0; y < MAX_ROWS; y++) 
@@ -70,7 +70,7 @@ namespace Ralvelia {
 			// 288, and each row is drawn 72 units lower.
 			Vector2 new_pos = Vector2.right * cell_size * 4 * -0.5F + Vector2.up * cell_size * 4 * 2 * 0.5F;
 			SetSpawnsTilGray();
-	        for(int x = 0; x < 5; x++) {
+	        for(int x = 0; x < MAX_COLUMNS; x++) {
 	        	for(int y = 0; y < 3; y++) {
 	                Vector2 temp_pos;
 	                cells[x, y].type = CellType.NORMAL;
@@ -85,8 +85,8 @@ namespace Ralvelia {
 	                	case 4: cells[x, y].c_idx = 2; break;
 	                	}
 	                }
-	                temp_pos.x = new_pos.x + cell_size * x - (0);
-	                temp_pos.y = new_pos.y - cell_size * y + (0);
+	                temp_pos.x = new_pos.x + cell_size * x;
+	                temp_pos.y = new_pos.y - cell_size * y;
 	                cells[x, y].pos = temp_pos;
 	                cells[x, y].PlaySpawnEffect();
 	                cells[x, y].anim_amt1 = 0;
@@ -282,7 +282,7 @@ namespace Ralvelia {
 					prev_score = game.game_score;
 					if(last_ready_destroy_count >= 15 && !ignore_destroy_count) {
 						game.audio.PlayCue((int)SoundEffect.swype1, 0.3F + last_ready_destroy_count * 0.01F, 0.2F);
-						game.achievements.AchieveMax(11, last_ready_destroy_count);
+						game.achievements.AchieveMax((int)AchieveType.BIG_DROP, last_ready_destroy_count);
 						game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(RGame.SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, game.GetGoodString(last_ready_destroy_count) + "!", last_ready_destroy_count + " BLOCKS DESTROYED", 2 + last_ready_destroy_count * 0.02F, 0);
 					}
 					if(game.tutorial_state == TutorialState.MATCH && last_ready_destroy_count > 0) {
@@ -302,19 +302,18 @@ namespace Ralvelia {
 					last_ready_destroy_count = 0;
 					first_ready_frame = false;
 					falling_speed = 0;
-					game.achievements.AchieveMax(9, game.game_score);
+					game.achievements.AchieveMax((int)AchieveType.HIGH_SCORE, game.game_score);
 					next_fall_speed_start = 0;
 					falling_speed = next_fall_speed_start;
 					combo_count = 0;
 					game.helper_bomb_used = false;
 					game.combo_bonus = 0;
-					// Despite its name, this is the number of empty cells: 45 minus the blocks
-					// present. With SPAWN_COUNT 8, 1 empty cell gives danger level 2 and 5 empty
-					// cells give level 1.
-					int touching_count = (MAX_COLUMNS * MAX_ROWS) - GetTotalCount();
+					// The number of empty cells: 45 minus the blocks present. With SPAWN_COUNT 8,
+					// 1 empty cell gives danger level 2 and 5 empty cells give level 1.
+					int empty_count = (MAX_COLUMNS * MAX_ROWS) - GetTotalCount();
 					switch(game.SPAWN_COUNT) {
 					case 6:
-						if(touching_count < game.SPAWN_COUNT) {
+						if(empty_count < game.SPAWN_COUNT) {
 							PlayDangerSound(1);
 							game.danger_level = 1;
 						}
@@ -322,11 +321,11 @@ namespace Ralvelia {
 							game.danger_level = 0;
 						break;
 					case 7:
-						if(touching_count == 0) {
+						if(empty_count == 0) {
 							PlayDangerSound(2);
 							game.danger_level = 2;
 						}
-						else if(touching_count < game.SPAWN_COUNT) {
+						else if(empty_count < game.SPAWN_COUNT) {
 							PlayDangerSound(1);
 							game.danger_level = 1;
 						}
@@ -334,11 +333,11 @@ namespace Ralvelia {
 							game.danger_level = 0;
 						break;
 					case 8:
-						if(touching_count <= 1) {
+						if(empty_count <= 1) {
 							PlayDangerSound(2);
 							game.danger_level = 2;
 						}
-						else if(touching_count < game.SPAWN_COUNT) {
+						else if(empty_count < game.SPAWN_COUNT) {
 							PlayDangerSound(1);
 							game.danger_level = 1;
 						}
@@ -346,11 +345,11 @@ namespace Ralvelia {
 							game.danger_level = 0;
 						break;
 					case 9:
-						if(touching_count <= 2) {
+						if(empty_count <= 2) {
 							PlayDangerSound(2);
 							game.danger_level = 2;
 						}
-						else if(touching_count < game.SPAWN_COUNT) {
+						else if(empty_count < game.SPAWN_COUNT) {
 							PlayDangerSound(1);
 							game.danger_level = 1;
 						}
@@ -421,7 +420,7 @@ namespace Ralvelia {
 		
 		public void ResetDropping() {
                 for(int col = 0; col < MAX_COLUMNS; col++) 
-                    for(int row = 0; row < 9; row++) 
+                    for(int row = 0; row < MAX_ROWS; row++) 
                         if(cells[col, row].dropping)
                             cells[col, row].dropping	= false;
 		}
@@ -433,8 +432,8 @@ namespace Ralvelia {
 		public bool SpawnInLowestColumn() {
 			bool[] available_col;
 			int min_height = MAX_ROWS;
-			available_col = new bool[5];
-			for(int col = 0; col < 5; col++) {
+			available_col = new bool[MAX_COLUMNS];
+			for(int col = 0; col < MAX_COLUMNS; col++) {
 				int height = GetColumnCount(col);
 				if(height < min_height)
 					min_height = height;
@@ -444,7 +443,7 @@ namespace Ralvelia {
 			// ends the game.
 			if(min_height < MAX_ROWS) {
 				int available_col_count = 0;
-				for(int col = 0; col < 5; col++) {
+				for(int col = 0; col < MAX_COLUMNS; col++) {
 					int height = GetColumnCount(col);
 					if(height == min_height) {
 						available_col_count++;
@@ -454,7 +453,7 @@ namespace Ralvelia {
 				// The integer Random.Range excludes its upper bound, so the roll runs from 0 to
 				// count minus 1.
 				int randomized_col_remainder = Random.Range(0, available_col_count);
-				for(int col = 0; col < 5; col++) {
+				for(int col = 0; col < MAX_COLUMNS; col++) {
 					int height = GetColumnCount(col);
 					if(height == min_height) {
 						randomized_col_remainder--;
@@ -855,7 +854,7 @@ namespace Ralvelia {
 		// Cycles three cells for a single step swipe
 		public void SwapTripleCell(Cell c1, Cell c2, Cell c3) {
 			Cell t = new Cell(game);
-			t.Copy((c3));
+			t.Copy(c3);
 			
 			c3.Copy(c2);
 			
@@ -1176,15 +1175,15 @@ namespace Ralvelia {
 		public bool DestroyCellsTouching(int goal = 6) {
 			// Counts, touched and matched flags must be cleared before flooding, or cells from the
 			// previous frame would look already visited.
-			for(int c = 0; c < 5; c++) {
-				for(int r = 0; r < 9; r++) {
+			for(int c = 0; c < MAX_COLUMNS; c++) {
+				for(int r = 0; r < MAX_ROWS; r++) {
 					cells[c, r].count = 0;
 					cells[c, r].touched = false;
 					cells[c, r].matched = false;				
 				}			
 			}
-			for(int c = 0; c < 5; c++) {
-				for(int r = 0; r < 9; r++) {
+			for(int c = 0; c < MAX_COLUMNS; c++) {
+				for(int r = 0; r < MAX_ROWS; r++) {
 					if(cells[c, r].type != CellType.EMPTY && !cells[c, r].touched) {
 						touch_count = 0;
 						CountConnectedCells(cells[c, r], c, r);
@@ -1200,14 +1199,14 @@ namespace Ralvelia {
 								game.audio.PlayCue((int)SoundEffect.ui_toggle2, 0.6F, 0.2F);
 								game.audio.PlayCue((int)SoundEffect.destroy_special1a, 0.6F, 0.25F);
 								game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(RGame.SCREEN_CENTER, 7000, UIElementType.POPUP_COMBO, "ULTRA-COMBO!!!", "DESTROYER INCOMING", 2, 1);
-								game.achievements.AchieveAdd(5);
+								game.achievements.AchieveAdd((int)AchieveType.ULTRA_COMBOS);
 							}
 							else if(touch_count >= 8) {
 								bomb_count++;
 								game.audio.PlayCue((int)SoundEffect.ui_toggle2, 0.4F, 0.1F);
 								game.audio.PlayCue((int)SoundEffect.destroy_special4, 0.55F, 0);
 								game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(RGame.SCREEN_CENTER, 7000, UIElementType.POPUP_COMBO, "SUPER-COMBO!", "BLASTER INCOMING", 1.5F, 0);
-								game.achievements.AchieveAdd(4);
+								game.achievements.AchieveAdd((int)AchieveType.SUPER_COMBOS);
 							}
 							int bonus_score = game.BonusScore(touch_count);
 							game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIScore(Vector2.zero, 8000, UIElementType.POPUP_SCORE, "+" + bonus_score, "CONNECT " + touch_count, 3);
@@ -1223,8 +1222,8 @@ namespace Ralvelia {
 				}
 			}
 			bool found_match = false;
-			for(int c = 0; c < 5; c++) {
-				for(int r = 0; r < 9; r++) {
+			for(int c = 0; c < MAX_COLUMNS; c++) {
+				for(int r = 0; r < MAX_ROWS; r++) {
 					// count is the size of the group the cell belongs to, so every cell in a group
 					// of at least goal is marked together.
 					if(cells[c, r].count >= goal) {
@@ -1239,7 +1238,7 @@ namespace Ralvelia {
 			}
 			// Gray cells on the bottom row are always cleared. found_match is set so the caller
 			// enters the destroy state for them as well.
-			for(int c = 0; c < 5; c++) {
+			for(int c = 0; c < MAX_COLUMNS; c++) {
 				if(cells[c, 0].type == CellType.GRAY) {
 					cells[c, 0].matched = true;
 					found_match = true; // Make sure we really use bottom destroyed void blocks
