@@ -86,10 +86,10 @@ public class RPEmitter {
 	}
 	
 	/// <summary>
-	/// Despite its name, this copies from src into this instance; it also copies tex, so the two
-	/// emitters match in full.
+	/// Copies every field of src into this instance, tex included, so the two emitters match in
+	/// full.
 	/// </summary>
-	public void CopyTo(RPEmitter src) {
+	public void CopyFrom(RPEmitter src) {
 		color1 = src.color1;
 		color2 = src.color2;
 		color1_end = src.color1_end;

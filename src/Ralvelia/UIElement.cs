@@ -122,7 +122,7 @@ namespace Ralvelia{
 				}
 			}
 			// A slot is 100 units high, and slot 0 sits 240 above the given position.
-			pos.y += -240 + slot * 100;
+			pos.y += RGame.POPUP_OFFSET + slot * 100;
 			// slot_idx is assigned after Create on purpose, because Create resets it to -1.
 			Create(pos, e_num, s, ut, o);
 			slot_idx = slot;
@@ -431,8 +431,8 @@ namespace Ralvelia{
 				DrawStringLarge(display_string2, pos, scale * 0.5f, StringOffset.CENTER, c2 * (1.0f + anim_state * anim_state * 0.5f));
 			}
 
-			// 0.2617994 rad is 15°. The whole banner is tilted around its unshifted position.
-			game.PreviousQuadsRotate(idx, position, 0.2617994f * 1.0f);
+			// The whole banner is tilted 15° around its unshifted position.
+			game.PreviousQuadsRotate(idx, position, RGame.DEGREES_15);
 		}
 		public void DrawPopupSmall(){
 			int idx = game.quadIndex;
@@ -452,7 +452,7 @@ namespace Ralvelia{
 				game.DrawQuadUI(pos, 600, 11, game.C_ui_bg0a, 1.0f, 28);
 				DrawStringLarge(display_string2, pos, scale * 0.66f, StringOffset.CENTER, game.C_ui_fg2a * (1.0f + anim_state * anim_state * 0.5f));
 			}
-			game.PreviousQuadsRotate(idx, position, 0.2617994f * 1.0f);
+			game.PreviousQuadsRotate(idx, position, RGame.DEGREES_15);
 		}
 		/// <summary>
 		/// Score entry that slides in from 225 units to the left. The value is right-aligned 25
@@ -515,7 +515,7 @@ namespace Ralvelia{
 			float scale = UnityCamera.TALL? 0.2f : 0.25f;
 			Color c2 = Color.Lerp(game.C_ui_fg1a, game.C_ui_fg3, 0.5f + Mathf.Sin(anim_state3) * 0.5f);
 			DrawStringLarge(display_string, pos, scale, StringOffset.CENTER, c2);
-			game.PreviousQuadsRotate(idx, position, 0.2617994f * 1.0f);
+			game.PreviousQuadsRotate(idx, position, RGame.DEGREES_15);
 		}
 		/// <summary>
 		/// Floats upward at 5 units per second of anim_state2. Its hue and brightness jitter each
@@ -722,9 +722,9 @@ namespace Ralvelia{
 				
 				//watch ad to revive
 				if(game.revivals == 0){
-					// The value 999999 caps ad bonuses. At or above it, the button fades just as
-					// it does when no ad is ready.
-					SelectAndDrawWatchButton(pos, 1, true, !game.AreAdsReady() || game.ad_bonuses >= 999999);
+					// At or above AD_LIMIT ad bonuses, the button fades just as it does when no ad
+					// is ready.
+					SelectAndDrawWatchButton(pos, 1, true, !game.AreAdsReady() || game.ad_bonuses >= RGame.AD_LIMIT);
 					pos.y += 100;
 				}
 				
@@ -867,7 +867,7 @@ namespace Ralvelia{
 			
 			pos.y = position.y - (LARGE_STRING * 4);
 			pos.x = position.x + ramp * 2.0f;
-			SelectAndDrawWatchButton(pos, 5, false, !game.AreAdsReady() || game.ad_bonuses >= 999999);//ads
+			SelectAndDrawWatchButton(pos, 5, false, !game.AreAdsReady() || game.ad_bonuses >= RGame.AD_LIMIT);//ads
 			
 			pos.y += 10;
 			DrawSeparator(pos + Vector2.up * LARGE_STRING * 1.25f);
@@ -924,7 +924,7 @@ namespace Ralvelia{
 				DrawStringLargeShadow("WATCH AD", pos - Vector2.right * LARGE_STRING * 2.5f, 0.2f, StringOffset.LEFT, game.C_ui_fg2, game.C_ui_bg0, 1.0f);
 			}
 			else{
-				DrawGem(pos + Vector2.right * LARGE_STRING * 3.75f + Vector2.up * -17, 1.0f, true, true, 50, true);
+				DrawGem(pos + Vector2.right * LARGE_STRING * 3.75f + Vector2.up * -17, 1.0f, true, true, RGame.WATCH_GEMS, true);
 				DrawHelperBomb(pos + Vector2.right * LARGE_STRING * 3.75f + Vector2.up * 17, 1.0f, true, 1, true);
 				DrawStringLargeShadow("WATCH AD", pos - Vector2.right * LARGE_STRING * 2.5f, 0.2f, StringOffset.LEFT, game.C_ui_fg2, game.C_ui_bg0, 1.0f);
 			}
@@ -1095,7 +1095,7 @@ namespace Ralvelia{
 				DrawMiniHeader(pos, "NO SCORES YET", false);
 			}
 			else{
-				for(int i = 0; i < 12; i ++){
+				for(int i = 0; i < RGame.MAX_SCORES; i ++){
 					if(game.scores[i].score > 0){
 						game.DrawQuadUI(pos, 300, 13, game.C_ui_bg0, 0.8f * alpha, 28);
 						DrawStringLargeShadow(RUtility.ConvertToScore(game.scores[i].score), pos + Vector2.right * score_width, 0.25f, StringOffset.LEFT, game.C_ui_fg3, game.C_ui_bg0, 1.0f);
@@ -1553,7 +1553,7 @@ namespace Ralvelia{
 			c2 = HSBColor.ConvertToColor(game.cp.ui_hue2, game.cp.ui_sat_hi, game.cp.ui_bri_hi);
 			DrawStringLarge("PIVOTOL", pos + Vector2.one * 2.0f, 0.6f, StringOffset.CENTER, c, 0.4f);
 			DrawStringLarge("PIVOTOL", pos, 0.6f, StringOffset.CENTER, c2);
-			game.PreviousQuadsRotate(idx, pos, 0.2617994f);
+			game.PreviousQuadsRotate(idx, pos, RGame.DEGREES_15);
 
 			// These two buttons exist only when running in the Unity editor.
 			if(Application.isEditor){
@@ -1576,7 +1576,7 @@ namespace Ralvelia{
 			DrawGetMoreButton(pos, 3, false);//gems/bombs
 
 			pos.y -= 100;
-			DrawMiniWatchButton(pos, 4, !game.AreAdsReady() || game.ad_bonuses >= 999999);//ads
+			DrawMiniWatchButton(pos, 4, !game.AreAdsReady() || game.ad_bonuses >= RGame.AD_LIMIT);//ads
 			
 			if(special){
 				pos.y = position.y;
@@ -1601,7 +1601,7 @@ namespace Ralvelia{
 					string s = "DAILY REWARD!";
 					DrawMiniHeader(pos, s, false);
 					pos.y += 65;
-					DrawGem(pos - Vector2.right * SMALL_STRING, 1.5f, true, true, 100, true);
+					DrawGem(pos - Vector2.right * SMALL_STRING, 1.5f, true, true, RGame.DAILY_REWARD_GEMS, true);
 					DrawHelperBomb(pos + Vector2.right * LARGE_STRING * 3.0f, 1.5f, true, 1, true);
 					pos.y += 65;
 					SelectAndDrawTextButton(pos, "COLLECT", 10, 30, false);
@@ -1655,7 +1655,7 @@ namespace Ralvelia{
 			}
 			pos.x += LARGE_STRING * 0.5f;
 			pos.y -= 16;
-			DrawGem(pos, 0.9f, true, true, 50, true);
+			DrawGem(pos, 0.9f, true, true, RGame.WATCH_GEMS, true);
 			pos.y += 32;
 			DrawHelperBomb(pos, 0.9f, true, 1, true);
 			pos = ipos;
