@@ -191,7 +191,7 @@ namespace Ralvelia {
 					DelayedDestroyEffect();
 					if(last_gasp) {
 						game.audio.PlayCue((int)SoundEffect.sweep4, 0.5F, 0.5F);
-						game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(RGame.SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "SAVED!", "THAT WAS CLOSE", 2, 0);
+						game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(RGame.SCREEN_CENTER, UIManager.SORT_HIGH3, UIElementType.POPUP_SMALL, "SAVED!", "THAT WAS CLOSE", 2, 0);
 						last_gasp = false;
 					}
 				}
@@ -272,10 +272,10 @@ namespace Ralvelia {
 				// cleared at the end.
 				if(first_ready_frame) {
 					if(last_ready_destroy_count > 0) {
-						game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIScore(Vector2.zero, 8000, UIElementType.POPUP_SCORE, "+" + last_ready_destroy_count, " BLOCKS", 3);
+						game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIScore(Vector2.zero, UIManager.SORT_HIGH3, UIElementType.POPUP_SCORE, "+" + last_ready_destroy_count, " BLOCKS", 3);
 						if(!ignore_destroy_count) {
 							int amt = game.game_score - prev_score;
-							game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(Vector2.zero, 8000, UIElementType.POPUP_SCORE2, "+" + amt.ToString() + " TOTAL", 3.5F);
+							game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(Vector2.zero, UIManager.SORT_HIGH3, UIElementType.POPUP_SCORE2, "+" + amt.ToString() + " TOTAL", 3.5F);
 						}
 					}
 					game.score_slot = 0;
@@ -283,15 +283,15 @@ namespace Ralvelia {
 					if(last_ready_destroy_count >= 15 && !ignore_destroy_count) {
 						game.audio.PlayCue((int)SoundEffect.swype1, 0.3F + last_ready_destroy_count * 0.01F, 0.2F);
 						game.achievements.AchieveMax((int)AchieveType.BIG_DROP, last_ready_destroy_count);
-						game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(RGame.SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, game.GetGoodString(last_ready_destroy_count) + "!", last_ready_destroy_count + " BLOCKS DESTROYED", 2 + last_ready_destroy_count * 0.02F, 0);
+						game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(RGame.SCREEN_CENTER, UIManager.SORT_HIGH2, UIElementType.POPUP_SMALL, game.GetGoodString(last_ready_destroy_count) + "!", last_ready_destroy_count + " BLOCKS DESTROYED", 2 + last_ready_destroy_count * 0.02F, 0);
 					}
 					if(game.tutorial_state == TutorialState.MATCH && last_ready_destroy_count > 0) {
-						game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(RGame.SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, "NICE JOB!", "BLOCK DROPS ACTIVATED", 3, 0);
+						game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(RGame.SCREEN_CENTER, UIManager.SORT_HIGH2, UIElementType.POPUP_SMALL, "NICE JOB!", "BLOCK DROPS ACTIVATED", 3, 0);
 						game.tutorial_state = TutorialState.DROP_3_COLORS1;
 						game.AnalyticsEvent1("tutorial_play", "step", 1);
-						game.ui_tut_idx[0] = game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed(Vector2.up * -170, 8000, UIElementType.POPUP_TUTORIAL, "JUST REMEMBER:", -3);
-						game.ui_tut_idx[1] = game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed(Vector2.up * -130, 8000, UIElementType.POPUP_TUTORIAL, "SWIPE LEFT/RIGHT (NOT UP/DOWN)", -4);
-						game.ui_tut_idx[2] = game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed(Vector2.up * -90, 8000, UIElementType.POPUP_TUTORIAL, "CONNECT 6 OR MORE BLOCKS", -5);
+						game.ui_tut_idx[0] = game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed(Vector2.up * -170, UIManager.SORT_HIGH3, UIElementType.POPUP_TUTORIAL, "JUST REMEMBER:", -3);
+						game.ui_tut_idx[1] = game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed(Vector2.up * -130, UIManager.SORT_HIGH3, UIElementType.POPUP_TUTORIAL, "SWIPE LEFT/RIGHT (NOT UP/DOWN)", -4);
+						game.ui_tut_idx[2] = game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed(Vector2.up * -90, UIManager.SORT_HIGH3, UIElementType.POPUP_TUTORIAL, "CONNECT 6 OR MORE BLOCKS", -5);
 						game.ui_manager[(int)UILayerTypes.OVERLAY].ui_element[game.ui_tut_idx[0]].death_timer = 20;
 						game.ui_manager[(int)UILayerTypes.OVERLAY].ui_element[game.ui_tut_idx[1]].death_timer = 21;
 						game.ui_manager[(int)UILayerTypes.OVERLAY].ui_element[game.ui_tut_idx[2]].death_timer = 22;
@@ -591,9 +591,9 @@ namespace Ralvelia {
 				SetSpawnsTilGray();
 				if(game.tutorial_state == TutorialState.GRAY_BLOCKS) {
 					game.tutorial_state = TutorialState.DONE;
-					game.ui_tut_idx[0] = game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed(Vector2.up * -270, 8000, UIElementType.POPUP_TUTORIAL, "VOID BLOCKS HAVE NO COLOR", -1);
-					game.ui_tut_idx[1] = game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed(Vector2.up * -230, 8000, UIElementType.POPUP_TUTORIAL, "DESTROYED WHEN 2 CONNECT", -2);
-					game.ui_tut_idx[2] = game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed(Vector2.up * -190, 8000, UIElementType.POPUP_TUTORIAL, "OR REACH BOTTOM ROW", -3);
+					game.ui_tut_idx[0] = game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed(Vector2.up * -270, UIManager.SORT_HIGH3, UIElementType.POPUP_TUTORIAL, "VOID BLOCKS HAVE NO COLOR", -1);
+					game.ui_tut_idx[1] = game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed(Vector2.up * -230, UIManager.SORT_HIGH3, UIElementType.POPUP_TUTORIAL, "DESTROYED WHEN 2 CONNECT", -2);
+					game.ui_tut_idx[2] = game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed(Vector2.up * -190, UIManager.SORT_HIGH3, UIElementType.POPUP_TUTORIAL, "OR REACH BOTTOM ROW", -3);
 					game.ui_manager[(int)UILayerTypes.OVERLAY].ui_element[game.ui_tut_idx[0]].death_timer = 12;
 					game.ui_manager[(int)UILayerTypes.OVERLAY].ui_element[game.ui_tut_idx[1]].death_timer = 13;
 					game.ui_manager[(int)UILayerTypes.OVERLAY].ui_element[game.ui_tut_idx[2]].death_timer = 14;
@@ -958,13 +958,13 @@ namespace Ralvelia {
 			case CellType.BOMB:
 				DelayedDestroyAdjacentCells(c, r);
 				game.game_score += 3;
-				game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIScore(Vector2.zero, 8000, UIElementType.POPUP_SCORE, "+2", "BLASTER", 3);
+				game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIScore(Vector2.zero, UIManager.SORT_HIGH3, UIElementType.POPUP_SCORE, "+2", "BLASTER", 3);
 				break;
 			case CellType.WIPER:
 				DelayedDestroyColorCells(cells[c, r].c_idx);
 				DelayedDestroyDiagonalCells(c, r);
 				game.game_score += 6;
-				game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIScore(Vector2.zero, 8000, UIElementType.POPUP_SCORE, "+5", "DESTROYER", 3);
+				game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIScore(Vector2.zero, UIManager.SORT_HIGH3, UIElementType.POPUP_SCORE, "+5", "DESTROYER", 3);
 				break;
 			case CellType.GRAY:
 				cells[c, r].up_down = false;
@@ -979,7 +979,7 @@ namespace Ralvelia {
 				else
 					DelayedDestroyRow(r);
 				game.game_score += 11;
-				game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIScore(Vector2.zero, 8000, UIElementType.POPUP_SCORE, "+10", "VOID", 3);
+				game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIScore(Vector2.zero, UIManager.SORT_HIGH3, UIElementType.POPUP_SCORE, "+10", "VOID", 3);
 				break;
 			}
 		}
@@ -1198,21 +1198,21 @@ namespace Ralvelia {
 								wiper_count++;
 								game.audio.PlayCue((int)SoundEffect.ui_toggle2, 0.6F, 0.2F);
 								game.audio.PlayCue((int)SoundEffect.destroy_special1a, 0.6F, 0.25F);
-								game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(RGame.SCREEN_CENTER, 7000, UIElementType.POPUP_COMBO, "ULTRA-COMBO!!!", "DESTROYER INCOMING", 2, 1);
+								game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(RGame.SCREEN_CENTER, UIManager.SORT_HIGH1, UIElementType.POPUP_COMBO, "ULTRA-COMBO!!!", "DESTROYER INCOMING", 2, 1);
 								game.achievements.AchieveAdd((int)AchieveType.ULTRA_COMBOS);
 							}
 							else if(touch_count >= 8) {
 								bomb_count++;
 								game.audio.PlayCue((int)SoundEffect.ui_toggle2, 0.4F, 0.1F);
 								game.audio.PlayCue((int)SoundEffect.destroy_special4, 0.55F, 0);
-								game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(RGame.SCREEN_CENTER, 7000, UIElementType.POPUP_COMBO, "SUPER-COMBO!", "BLASTER INCOMING", 1.5F, 0);
+								game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(RGame.SCREEN_CENTER, UIManager.SORT_HIGH1, UIElementType.POPUP_COMBO, "SUPER-COMBO!", "BLASTER INCOMING", 1.5F, 0);
 								game.achievements.AchieveAdd((int)AchieveType.SUPER_COMBOS);
 							}
 							int bonus_score = game.BonusScore(touch_count);
-							game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIScore(Vector2.zero, 8000, UIElementType.POPUP_SCORE, "+" + bonus_score, "CONNECT " + touch_count, 3);
+							game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIScore(Vector2.zero, UIManager.SORT_HIGH3, UIElementType.POPUP_SCORE, "+" + bonus_score, "CONNECT " + touch_count, 3);
 							game.game_score += bonus_score;
 							if(game.combo_bonus > 0)
-								game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIScore(Vector2.zero, 8000, UIElementType.POPUP_SCORE, "+" + game.combo_bonus, "COMBO BONUS", 3);
+								game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIScore(Vector2.zero, UIManager.SORT_HIGH3, UIElementType.POPUP_SCORE, "+" + game.combo_bonus, "COMBO BONUS", 3);
 							game.game_score += game.combo_bonus;
 							// The combo bonus grows by 3 for each qualifying group until READY
 							// resets it. Three groups in one settle add 0, then 3, then 6.

@@ -173,7 +173,7 @@ namespace Ralvelia {
             // Gem rewards climb by type: bomb 3, wiper 6, gray 9, each with a matching popup
             // label.
             game.AddGems(3);
-            game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(pos, 8000, UIElementType.POPUP_GEMS, "+3", 2.0f);
+            game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(pos, UIManager.SORT_HIGH3, UIElementType.POPUP_GEMS, "+3", 2.0f);
             game.audio.PlayCue((int)SoundEffect.destroy_special1a, 0.9f, 0.3f);
             game.audio.PlayCue((int)SoundEffect.destroy_special2a, 0.5f, 0.2f);
           }
@@ -186,7 +186,7 @@ namespace Ralvelia {
             game.camera.PlayShake(CameraShakeType.WIPER_EXPLOSION, 1.0f, false);
             game.AddGems(6);
             game.AddBGFlash(0.6f);
-            game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(pos, 8000, UIElementType.POPUP_GEMS, "+6", 2.0f);
+            game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(pos, UIManager.SORT_HIGH3, UIElementType.POPUP_GEMS, "+6", 2.0f);
             game.audio.PlayCue((int)SoundEffect.destroy_special4, 1.0f, 0.1f);
             game.audio.PlayCue((int)SoundEffect.destroy1, 1.0f, -0.5f);
             game.audio.PlayCue((int)SoundEffect.destroy_special2a, 1.0f, 0.5f);
@@ -199,7 +199,7 @@ namespace Ralvelia {
             game.AddGems(9);
             game.AddBGFlash(0.4f);
             game.achievements.AchieveAdd((int)AchieveType.GRAY_DESTROYED);
-            game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(pos, 8000, UIElementType.POPUP_GEMS, "+9", 2.0f);
+            game.ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(pos, UIManager.SORT_HIGH3, UIElementType.POPUP_GEMS, "+9", 2.0f);
             game.audio.PlayCue((int)SoundEffect.destroy_special5, 0.6f, 0.2f);
             game.audio.PlayCue((int)SoundEffect.spawn2, 0.6f, -0.2f);
           }

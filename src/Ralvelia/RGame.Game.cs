@@ -29,21 +29,21 @@ namespace Ralvelia
                 {
                     SPAWN_COUNT = 7;
                     AnalyticsEvent1("difficulty", "count", SPAWN_COUNT);
-                    ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, "LEVEL UP!", "7 BLOCK DROPS", 2.5f);
+                    ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, UIManager.SORT_HIGH2, UIElementType.POPUP_SMALL, "LEVEL UP!", "7 BLOCK DROPS", 2.5f);
                     audio.PlayCue((int)SoundEffect.difficulty2, 0.5f, 0.2f);
                 }
                 else if (game_score >= 500 && SPAWN_COUNT == 7)
                 {
                     SPAWN_COUNT = 8;
                     AnalyticsEvent1("difficulty", "count", SPAWN_COUNT);
-                    ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, "LEVEL UP!", "8 BLOCK DROPS", 2.5f);
+                    ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, UIManager.SORT_HIGH2, UIElementType.POPUP_SMALL, "LEVEL UP!", "8 BLOCK DROPS", 2.5f);
                     audio.PlayCue((int)SoundEffect.difficulty2, 0.6f, 0.3f);
                 }
                 else if (game_score >= 1000 && SPAWN_COUNT == 8)
                 {
                     SPAWN_COUNT = 9;
                     AnalyticsEvent1("difficulty", "count", SPAWN_COUNT);
-                    ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, "MAX LEVEL!!!", "9 BLOCK DROPS", 2.5f);
+                    ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, UIManager.SORT_HIGH2, UIElementType.POPUP_SMALL, "MAX LEVEL!!!", "9 BLOCK DROPS", 2.5f);
                     audio.PlayCue((int)SoundEffect.difficulty2, 0.7f, 0.4f);
                 }
             }
@@ -74,8 +74,8 @@ namespace Ralvelia
                         // not stack duplicate grid and HUD elements.
                         if (!ui_manager[(int)UILayerTypes.OVERLAY].TypeExists(UIElementType.GRID_CONTROL))
                         {
-                            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(Vector2.zero, 1000, UIElementType.GRID_CONTROL);
-                            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, 4000, UIElementType.GAME_UI);
+                            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(Vector2.zero, UIManager.SORT_LOW1, UIElementType.GRID_CONTROL);
+                            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, UIManager.SORT_MEDIUM1, UIElementType.GAME_UI);
                         }
 
                         // Load the current game if you have one...
@@ -90,7 +90,7 @@ namespace Ralvelia
                             grid.grid_state = GridState.READY; // Prevent immediate Game Over
                             // The loaded score is not a gain.
                             prev_score = game_score;
-                            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, "LOADING GRID!", "LET'S CONTINUE!", 2.5f);
+                            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, UIManager.SORT_HIGH2, UIElementType.POPUP_SMALL, "LOADING GRID!", "LET'S CONTINUE!", 2.5f);
                             game_lost = false;
                             game_sub_state = 1;
                         }
@@ -121,9 +121,9 @@ namespace Ralvelia
                                 grid.grid_state = GridState.SPAWNING;
                                 // The subtitle is shown only when at least 3 bombs are held,
                                 // otherwise it is left empty.
-                                ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, "GOOD LUCK!", helper_bomb_total >= 3 ? "ARMING MAX BOMBS" : string.Empty, 2.5f);
+                                ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, UIManager.SORT_HIGH2, UIElementType.POPUP_SMALL, "GOOD LUCK!", helper_bomb_total >= 3 ? "ARMING MAX BOMBS" : string.Empty, 2.5f);
 
-                                ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, 8000, UIElementType.BOMB_TRANSFER);
+                                ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, UIManager.SORT_HIGH3, UIElementType.BOMB_TRANSFER);
                             }
                             else
                             {
@@ -131,7 +131,7 @@ namespace Ralvelia
                                 // The tutorial board starts READY for the same reason as a loaded
                                 // grid.
                                 grid.grid_state = GridState.READY; // Prevent immediate Game Over
-                                ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, "WELCOME", "LET'S PLAY PIVOTOL!", 2.5f);
+                                ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, UIManager.SORT_HIGH2, UIElementType.POPUP_SMALL, "WELCOME", "LET'S PLAY PIVOTOL!", 2.5f);
                             }
                         }
 
@@ -167,7 +167,7 @@ namespace Ralvelia
                                         if (menu_selection == 0)
                                         {
                                             AnalyticsEvent2("use_bomb", "bombs", helper_bomb_usable, "score", game_score);
-                                            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "BOMB ACTIVATED", string.Empty, 2.5f);
+                                            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, UIManager.SORT_HIGH3, UIElementType.POPUP_SMALL, "BOMB ACTIVATED", string.Empty, 2.5f);
                                             
                                             helper_bomb_used = true;
                                             // The bomb is queued as a delayed destroy. The grid
@@ -296,7 +296,7 @@ namespace Ralvelia
 
                             ui_manager[(int)UILayerTypes.OVERLAY].DestroyAll();
                             particle_ui.FadeAllFast();
-                            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, "OVERFLOW!", "NOWHERE LEFT TO SPAWN!", 1.5f);
+                            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, UIManager.SORT_HIGH2, UIElementType.POPUP_SMALL, "OVERFLOW!", "NOWHERE LEFT TO SPAWN!", 1.5f);
                             game_sub_state = 3;
                             state_timer = 0;
 
@@ -350,7 +350,7 @@ namespace Ralvelia
 
                             state_timer = 0;
                             share_score_state = 0;
-                            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(Vector2.zero, 4000, UIElementType.GAME_OVER);
+                            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(Vector2.zero, UIManager.SORT_MEDIUM1, UIElementType.GAME_OVER);
                             game_sub_state = 4;
                         }
                         break;
@@ -401,15 +401,15 @@ namespace Ralvelia
                                         PlayUIHit();
                                         // The grid controls and HUD were destroyed on game over,
                                         // so they are rebuilt for play.
-                                        ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(Vector2.zero, 1000, UIElementType.GRID_CONTROL);
-                                        ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, 4000, UIElementType.GAME_UI);
+                                        ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(Vector2.zero, UIManager.SORT_LOW1, UIElementType.GRID_CONTROL);
+                                        ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, UIManager.SORT_MEDIUM1, UIElementType.GAME_UI);
 
                                     }
                                     else
                                     {
                                         PlayUINegative();
                                         camera.PlayShake(CameraShakeType.QUICK_EXPLOSION, 0.5f, false);
-                                        ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, 7500, UIElementType.POPUP_SMALL, "NOT ENOUGH GEMS", "GET MORE GEMS TO CONTINUE", 2.5f);
+                                        ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, UIManager.SORT_HIGH2, UIElementType.POPUP_SMALL, "NOT ENOUGH GEMS", "GET MORE GEMS TO CONTINUE", 2.5f);
                                     }
                                     break;
 
@@ -476,7 +476,7 @@ namespace Ralvelia
                                         first_share = true;
                                         AddBGFlash(0.75f);
                                         AddBombs(1);
-                                        ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "FIRST SHARE!", "HERE'S A BONUS BOMB", 2.5f);
+                                        ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, UIManager.SORT_HIGH3, UIElementType.POPUP_SMALL, "FIRST SHARE!", "HERE'S A BONUS BOMB", 2.5f);
 
                                     }
                                     else
@@ -494,7 +494,7 @@ namespace Ralvelia
                         // nothing happens until it does.
                         if (watching_complete)
                         {
-                            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "THANKS!", "BOMBS AND GEMS ADDED", 2.5f);
+                            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, UIManager.SORT_HIGH3, UIElementType.POPUP_SMALL, "THANKS!", "BOMBS AND GEMS ADDED", 2.5f);
 
                             ad_bonuses++;
                             // This uses == rather than >=, so the limit event is sent only on the
@@ -513,8 +513,8 @@ namespace Ralvelia
                             state_timer = 0;
                             ui_manager[(int)UILayerTypes.OVERLAY].DestroyAll();
                             particle_ui.FadeAllFast();
-                            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(Vector2.zero, 1000, UIElementType.GRID_CONTROL);
-                            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, 4000, UIElementType.GAME_UI);
+                            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(Vector2.zero, UIManager.SORT_LOW1, UIElementType.GRID_CONTROL);
+                            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, UIManager.SORT_MEDIUM1, UIElementType.GAME_UI);
 
 
                         }
@@ -560,7 +560,7 @@ namespace Ralvelia
                             achievements.AchieveAdd((int)AchieveType.REVIVAL_TOTAL);
 
                             ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(
-                                SCREEN_CENTER, 7500,
+                                SCREEN_CENTER, UIManager.SORT_HIGH2,
                                 UIElementType.POPUP_SMALL,
                                 "REVIVAL!", "SUPER BOMB ACTIVATED!",
                                 2.5f);

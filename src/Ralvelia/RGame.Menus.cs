@@ -38,7 +38,7 @@ namespace Ralvelia
                ResetInput();
                // The color menu element is made on layer 1 with priority 7000. Every exit path
                // calls ui_manager[(int)UILayerTypes.OVERLAY].DestroyAll() so a later setup does not stack a second copy.
-               ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( Vector2.zero, 7000, UIElementType.COLOR_MENU );
+               ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( Vector2.zero, UIManager.SORT_HIGH1, UIElementType.COLOR_MENU );
                menu_sub_state = 1;
                state_timer = 0.0f;
                // Setting -1 clears any selection left over from an earlier menu. Otherwise the
@@ -90,7 +90,7 @@ namespace Ralvelia
                            }
                            else //not enough gems
                            {
-                              ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "NOT ENOUGH GEMS", "HERE'S A QUICK SAMPLE", 3.0f, 0 );
+                              ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( SCREEN_CENTER, UIManager.SORT_HIGH3, UIElementType.POPUP_SMALL, "NOT ENOUGH GEMS", "HERE'S A QUICK SAMPLE", 3.0f, 0 );
                               camera.PlayShake( CameraShakeType.QUICK_EXPLOSION, 0.5f, false );
                               AddBGFlash( 0.6f );
                               // Even without enough gems the palette is shown as a preview, as the
@@ -178,7 +178,7 @@ namespace Ralvelia
                         cp_unlocks++;
                         cp_unlocked[ unlock_selection ] = true;
                         SetPalette( unlock_selection, false );
-                        ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "NEW COLOR PALETTE!", cp.name + " UNLOCKED!", 3.5f, 0 );
+                        ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( SCREEN_CENTER, UIManager.SORT_HIGH3, UIElementType.POPUP_SMALL, "NEW COLOR PALETTE!", cp.name + " UNLOCKED!", 3.5f, 0 );
                         camera.PlayShake( CameraShakeType.QUICK_EXPLOSION, 0.5f, false );
                         AddBGFlash( 0.6f );
                         // Both answers go to state 4 with the timer at FADE_TIME. The countdown
@@ -244,7 +244,7 @@ namespace Ralvelia
             // Reset-up and initialization
             case 0:
                ResetInput();
-               ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( Vector2.zero, 7000, UIElementType.BACKGROUND_MENU );
+               ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( Vector2.zero, UIManager.SORT_HIGH1, UIElementType.BACKGROUND_MENU );
                menu_sub_state = 1;
                state_timer = 0.0f;
                menu_selection = -1;
@@ -291,7 +291,7 @@ namespace Ralvelia
                            }
                            else //not enough gems
                            {
-                              ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "NOT ENOUGH GEMS", "HERE'S A QUICK SAMPLE", 3.0f, 0 );
+                              ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( SCREEN_CENTER, UIManager.SORT_HIGH3, UIElementType.POPUP_SMALL, "NOT ENOUGH GEMS", "HERE'S A QUICK SAMPLE", 3.0f, 0 );
                               camera.PlayShake( CameraShakeType.QUICK_EXPLOSION, 0.5f, false );
                               AddBGFlash( 0.6f );
                               LoadBGTemp( (BGType)menu_selection );
@@ -367,7 +367,7 @@ namespace Ralvelia
                         LoadBG( true );
                         // The popup text comes from the BGType enum name, so renaming an enum
                         // member changes what the player sees.
-                        ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "NEW BACKGROUND!", ((BGType)unlock_selection).ToString() + " UNLOCKED!", 3.5f, 0 );
+                        ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( SCREEN_CENTER, UIManager.SORT_HIGH3, UIElementType.POPUP_SMALL, "NEW BACKGROUND!", ((BGType)unlock_selection).ToString() + " UNLOCKED!", 3.5f, 0 );
                         camera.PlayShake( CameraShakeType.QUICK_EXPLOSION, 0.5f, false );
                         AddBGFlash( 0.6f );
                         menu_sub_state = 4;
@@ -430,7 +430,7 @@ namespace Ralvelia
                {
                   AnalyticsEvent2( "get_more_start", "bombs", helper_bomb_total, "gems", game_gems );
                   ResetInput();
-                  ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( Vector2.zero, 7000, UIElementType.GETMORE_MENU );
+                  ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( Vector2.zero, UIManager.SORT_HIGH1, UIElementType.GETMORE_MENU );
                   menu_sub_state = 1;
                   state_timer = 0.0f;
                   menu_selection = -1;
@@ -495,7 +495,7 @@ namespace Ralvelia
                   {
                      // Probably shouldn't really happen
                      case GameState.GS_GP_GAMEOVER:
-                        ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( Vector2.zero, 4000, UIElementType.GAME_OVER );
+                        ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( Vector2.zero, UIManager.SORT_MEDIUM1, UIElementType.GAME_OVER );
                         next_game_state = GameState.GS_GAMEPLAY;
                         break;
                      // Reset the gameplay
@@ -515,7 +515,7 @@ namespace Ralvelia
             case 3:
                if( watching_complete )
                {
-                  ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "THANKS!", "BOMBS AND GEMS ADDED", 2.5f, 0 );
+                  ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( SCREEN_CENTER, UIManager.SORT_HIGH3, UIElementType.POPUP_SMALL, "THANKS!", "BOMBS AND GEMS ADDED", 2.5f, 0 );
                   ad_bonuses++;
                   // The check uses ==, so the limit event fires only once, on the bonus that
                   // reaches AD_LIMIT.
@@ -554,7 +554,7 @@ namespace Ralvelia
                   case IAPStatus.NONE:
                   case IAPStatus.FAILED:
                      //cancelled
-                     ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "CANCELLED", string.Empty, 1.5f, 0 );
+                     ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( SCREEN_CENTER, UIManager.SORT_HIGH3, UIElementType.POPUP_SMALL, "CANCELLED", string.Empty, 1.5f, 0 );
                      AnalyticsEvent1( "iap_fail", "selection", iap_selection );
                      // Status goes back to NONE before the grant, so the purchase is handled only
                      // once even though this code runs every frame.
@@ -564,7 +564,7 @@ namespace Ralvelia
                      break;
                   case IAPStatus.SUCCEEDED:
                      //success
-                     ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "SUCCESS!", "BOMBS AND GEMS ADDED", 2.5f, 0 );
+                     ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( SCREEN_CENTER, UIManager.SORT_HIGH3, UIElementType.POPUP_SMALL, "SUCCESS!", "BOMBS AND GEMS ADDED", 2.5f, 0 );
                      AnalyticsEvent1( "iap_succeed", "selection", iap_selection );
                      iap_status = IAPStatus.NONE;
                      // Rewards use iap_selection, which was kept when the purchase began, not
@@ -626,7 +626,7 @@ namespace Ralvelia
                // setup does not duplicate it.
                if( !ui_manager[(int)UILayerTypes.OVERLAY].TypeExists( UIElementType.PAUSE_MENU ) )
                {
-                  ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( center, 7000, UIElementType.PAUSE_MENU );
+                  ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( center, UIManager.SORT_HIGH1, UIElementType.PAUSE_MENU );
                }
                pause_state = 1;
                pause_timer = 0.0f;
@@ -728,8 +728,8 @@ namespace Ralvelia
                   // destroyed all layer-1 elements.
                   if( !ui_manager[(int)UILayerTypes.OVERLAY].TypeExists( UIElementType.GAME_UI ) )
                   {
-                     ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( center, 1000, UIElementType.GRID_CONTROL );
-                     ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( center, 4000, UIElementType.GAME_UI );
+                     ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( center, UIManager.SORT_LOW1, UIElementType.GRID_CONTROL );
+                     ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( center, UIManager.SORT_MEDIUM1, UIElementType.GAME_UI );
                   }
                }
                break;

@@ -222,9 +222,9 @@ public partial class RGame {
 
         if ( !helper_bomb_tutorial && helper_bomb_total >= 3 ) {
             helper_bomb_tutorial = true;
-            int q0 = ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed ( Vector2.up * -270f, 8000, UIElementType.POPUP_TUTORIAL2, "LIMIT OF 3 BOMBS PER GAME", -0.5f);
-            int q1 = ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed ( Vector2.up * -230f, 8000, UIElementType.POPUP_TUTORIAL2, "ONLY ARMED AT START OF GAME", -1.5f);
-            int q2 = ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed ( Vector2.up * -190f, 8000, UIElementType.POPUP_TUTORIAL2, "EXTRAS SAVED FOR FUTURE GAMES", -2.5f);
+            int q0 = ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed ( Vector2.up * -270f, UIManager.SORT_HIGH3, UIElementType.POPUP_TUTORIAL2, "LIMIT OF 3 BOMBS PER GAME", -0.5f);
+            int q1 = ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed ( Vector2.up * -230f, UIManager.SORT_HIGH3, UIElementType.POPUP_TUTORIAL2, "ONLY ARMED AT START OF GAME", -1.5f);
+            int q2 = ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed ( Vector2.up * -190f, UIManager.SORT_HIGH3, UIElementType.POPUP_TUTORIAL2, "EXTRAS SAVED FOR FUTURE GAMES", -2.5f);
             ui_manager[(int)UILayerTypes.OVERLAY].ui_element[q0].death_timer = 10f;
             ui_manager[(int)UILayerTypes.OVERLAY].ui_element[q1].death_timer = 11f;
             ui_manager[(int)UILayerTypes.OVERLAY].ui_element[q2].death_timer = 12f;
@@ -467,9 +467,9 @@ public partial class RGame {
 
             PlayGameplayMusic();
 
-            ui_tut_idx[0] = ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed ( Vector2.up * -170f, 8000, UIElementType.POPUP_TUTORIAL, "PRESS AND SWIPE ON PIVOTS", -2f);
-            ui_tut_idx[1] = ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed ( Vector2.up * -130f, 8000, UIElementType.POPUP_TUTORIAL, "ROTATE SURROUNDING BLOCKS", -3f);
-            ui_tut_idx[2] = ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed ( Vector2.up * -90f, 8000, UIElementType.POPUP_TUTORIAL, "CONNECT 6 OR MORE BLOCKS", -4f);
+            ui_tut_idx[0] = ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed ( Vector2.up * -170f, UIManager.SORT_HIGH3, UIElementType.POPUP_TUTORIAL, "PRESS AND SWIPE ON PIVOTS", -2f);
+            ui_tut_idx[1] = ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed ( Vector2.up * -130f, UIManager.SORT_HIGH3, UIElementType.POPUP_TUTORIAL, "ROTATE SURROUNDING BLOCKS", -3f);
+            ui_tut_idx[2] = ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElementDelayed ( Vector2.up * -90f, UIManager.SORT_HIGH3, UIElementType.POPUP_TUTORIAL, "CONNECT 6 OR MORE BLOCKS", -4f);
             next_game_state = game_state = GameState.GS_GAMEPLAY;
             tutorial_state = TutorialState.MATCH;
             helper_bomb_usable = helper_bomb_total;
@@ -698,7 +698,7 @@ public partial class RGame {
             AnalyticsEvent0 ( "main_menu_enter");
 
             ResetInput();
-            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement ( string_center, 4000, UIElementType.MAIN_MENU);
+            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement ( string_center, UIManager.SORT_MEDIUM1, UIElementType.MAIN_MENU);
             // A first visit of the day goes to the daily reward offer (5) instead of the plain
             // wait (1).
             menu_sub_state = HasPlayedToday() ? 1 : 5;
@@ -786,8 +786,8 @@ public partial class RGame {
                 state_timer = 0f;
                 next_game_state = GameState.GS_GAMEPLAY;
                 PlayGameplayMusic();
-                ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement ( Vector2.zero, 1000, UIElementType.GRID_CONTROL);
-                ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement ( SCREEN_CENTER, 4000, UIElementType.GAME_UI );
+                ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement ( Vector2.zero, UIManager.SORT_LOW1, UIElementType.GRID_CONTROL);
+                ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement ( SCREEN_CENTER, UIManager.SORT_MEDIUM1, UIElementType.GAME_UI );
             }
             break;
 
@@ -806,7 +806,7 @@ public partial class RGame {
                 switch ( menu_selection ) {
                 case 30:
                     // The welcome line shows only once the visit count is over 1.
-                    ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement ( SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "COLLECTED!", achievements.achieve_value[(int)AchieveType.PLAYED_DAYS] > 1 ? "WELCOME BACK TO PIVOTOL" : string.Empty, 2.5f );
+                    ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement ( SCREEN_CENTER, UIManager.SORT_HIGH3, UIElementType.POPUP_SMALL, "COLLECTED!", achievements.achieve_value[(int)AchieveType.PLAYED_DAYS] > 1 ? "WELCOME BACK TO PIVOTOL" : string.Empty, 2.5f );
                     AnalyticsEvent0 ( "daily_collect");
                     AddGems ( DAILY_REWARD_GEMS );
                     AddBombs ( 1);
@@ -839,7 +839,7 @@ public partial class RGame {
             // ad (1 bomb, WATCH_GEMS). A skipped daily ad goes back to the offer so it can still
             // be taken; a skipped menu ad goes back to the menu.
             if ( watching_complete ) {
-                ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement ( SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "THANKS!", "BOMBS AND GEMS ADDED", 2.5f );
+                ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement ( SCREEN_CENTER, UIManager.SORT_HIGH3, UIElementType.POPUP_SMALL, "THANKS!", "BOMBS AND GEMS ADDED", 2.5f );
                 ad_bonuses++;
                 // Only logs the moment the limit is reached.
                 if ( ad_bonuses == AD_LIMIT) {
@@ -903,7 +903,7 @@ public partial class RGame {
         // IN
             case 0:
             ResetInput();
-            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement ( string_center, 4000, UIElementType.MOREINFO_MENU);
+            ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement ( string_center, UIManager.SORT_MEDIUM1, UIElementType.MOREINFO_MENU);
             menu_sub_state = 1;
             state_timer = 0;
             menu_selection = -1;
@@ -935,7 +935,7 @@ public partial class RGame {
                         opened_newsletter = true;
                         AddBGFlash ( 0.75f );
                         AddBombs ( 1 );
-                        ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement ( SCREEN_CENTER, 8000, UIElementType.POPUP_SMALL, "NEWSLETTER!", "HERE'S A BONUS BOMB", 2.5f );
+                        ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement ( SCREEN_CENTER, UIManager.SORT_HIGH3, UIElementType.POPUP_SMALL, "NEWSLETTER!", "HERE'S A BONUS BOMB", 2.5f );
                     } else {
                         AddBGFlash ( 0.5f );
                     }
@@ -985,7 +985,7 @@ public partial class RGame {
             // The menu is built only after one fade so the previous screen can clear first.
             if ( state_timer > FADE_TIME) {
                 ResetInput();
-                ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement ( string_center, 4000, UIElementType.LEADERBOARD_MENU );
+                ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement ( string_center, UIManager.SORT_MEDIUM1, UIElementType.LEADERBOARD_MENU );
                 menu_sub_state = 1;
                 state_timer = 0;
             }
