@@ -52,7 +52,7 @@ namespace Ralvelia
 
             // Sub-states 3 and above keep running while paused. The game over screen sets paused
             // itself and still needs case 4 to take input.
-            if (paused && game_sub_state < 3)
+            if (paused && game_sub_state < (int)GameSubState.FINISHED)
             {
                 // Skip the update if it's paused...
                 PauseMenu();
@@ -65,7 +65,7 @@ namespace Ralvelia
 
                 switch (game_sub_state)
                 {
-                    case 0:
+                    case (int)GameSubState.SPAWN:
                         // Sub-state 0 runs one frame only. It sets up a loaded or fresh game and
                         // always moves to the fade-in.
                         ResetInput();
@@ -92,7 +92,7 @@ namespace Ralvelia
                             prev_score = game_score;
                             ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, UIManager.SORT_HIGH2, UIElementType.POPUP_SMALL, "LOADING GRID!", "LET'S CONTINUE!", 2.5f);
                             game_lost = false;
-                            game_sub_state = 1;
+                            game_sub_state = (int)GameSubState.INTRO;
                         }
                         else
                         {
@@ -102,7 +102,7 @@ namespace Ralvelia
                             SPAWN_COUNT = 6;
 
                             state_timer = 0;
-                            game_sub_state = 1;
+                            game_sub_state = (int)GameSubState.INTRO;
                             game_lost = false;
 
                             // prev_score is zeroed along with the score so the reset is not read
@@ -138,17 +138,17 @@ namespace Ralvelia
                         // Just watch the transitions...
                         break;
 
-                    case 1://fade in
+                    case (int)GameSubState.INTRO://fade in
                         // The fade-in lasts one second before play input is read.
                         if (state_timer >= 1.0f)
                         {
                             state_timer = 0;
-                            game_sub_state = 2;
+                            game_sub_state = (int)GameSubState.GAMEPLAY;
                         }
 
                         break;
 
-                    case 2:
+                    case (int)GameSubState.GAMEPLAY:
                         grid.Update();
 
                         if (!game_lost)
@@ -297,7 +297,7 @@ namespace Ralvelia
                             ui_manager[(int)UILayerTypes.OVERLAY].DestroyAll();
                             particle_ui.FadeAllFast();
                             ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(SCREEN_CENTER, UIManager.SORT_HIGH2, UIElementType.POPUP_SMALL, "OVERFLOW!", "NOWHERE LEFT TO SPAWN!", 1.5f);
-                            game_sub_state = 3;
+                            game_sub_state = (int)GameSubState.FINISHED;
                             state_timer = 0;
 
                             audio.PlayCue((int)SoundEffect.total1, 0.7f, -0.2f);
@@ -318,7 +318,7 @@ namespace Ralvelia
 
                         break;
 
-                    case 3:
+                    case (int)GameSubState.FINISHED:
                         // End game stuff/sound effects...
                         grid.UpdateLiveCells();
 
@@ -351,11 +351,11 @@ namespace Ralvelia
                             state_timer = 0;
                             share_score_state = 0;
                             ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement(Vector2.zero, UIManager.SORT_MEDIUM1, UIElementType.GAME_OVER);
-                            game_sub_state = 4;
+                            game_sub_state = (int)GameSubState.GAMEOVER_MENU;
                         }
                         break;
 
-                    case 4:
+                    case (int)GameSubState.GAMEOVER_MENU:
                         grid.UpdateLiveCells();
 
                         MouseSelectUpdate();
@@ -373,9 +373,9 @@ namespace Ralvelia
                             share_score_state = 2;
                         }
 
-                        // The game over buttons use input index 9, which is separate from the
-                        // in-play index 1.
-                        if (InputPressComplete(9))
+                        // The game over buttons use the back index MENU_BACK, which is separate
+                        // from the in-play index 1.
+                        if (InputPressComplete(MENU_BACK))
                         {
                             // Back to menu or replay?
                             switch (menu_selection)
@@ -393,7 +393,7 @@ namespace Ralvelia
                                         // Gems are spent before the revival starts, so backing out
                                         // later cannot refund them.
                                         UseGems(revival_cost[revivals]);
-                                        game_sub_state = 6;
+                                        game_sub_state = (int)GameSubState.RESTART_DELAY;
                                         state_timer = 0;
                                         ui_manager[(int)UILayerTypes.OVERLAY].DestroyAll();
                                         particle_ui.FadeAllFast();
@@ -422,14 +422,14 @@ namespace Ralvelia
                                     // one.
                                     watching_complete = false;
                                     watching_skipped = false;
-                                    game_sub_state = 5;
+                                    game_sub_state = (int)GameSubState.WATCH_DELAY;
                                     ShowAd();
                                     PlayUIHit();
                                     break;
 
-                                case 9://REPLAY
+                                case MENU_BACK://REPLAY
 
-                                    game_sub_state = 7;
+                                    game_sub_state = (int)GameSubState.MENU_DELAY;
                                     paused = false;
                                     state_timer = 0;
                                     ui_manager[(int)UILayerTypes.OVERLAY].DestroyAll();
@@ -489,7 +489,7 @@ namespace Ralvelia
                         }
                         break;
 
-                    case 5: //watching the ad revive...
+                    case (int)GameSubState.WATCH_DELAY: //watching the ad revive...
                         // Sub-state 5 only waits. The ad callback sets one of these flags, and
                         // nothing happens until it does.
                         if (watching_complete)
@@ -509,7 +509,7 @@ namespace Ralvelia
                             AnalyticsEvent1("revival", "ad", true);
 
                             paused = false;
-                            game_sub_state = 6;
+                            game_sub_state = (int)GameSubState.RESTART_DELAY;
                             state_timer = 0;
                             ui_manager[(int)UILayerTypes.OVERLAY].DestroyAll();
                             particle_ui.FadeAllFast();
@@ -522,11 +522,11 @@ namespace Ralvelia
                         {
                             AnalyticsEvent1("ad_finish", "finish", false);
                             // Go back to the game over...
-                            game_sub_state = 4;
+                            game_sub_state = (int)GameSubState.GAMEOVER_MENU;
                         }
                         break;
 
-                    case 6:// Revive from back screen...
+                    case (int)GameSubState.RESTART_DELAY:// Revive from back screen...
                         grid.UpdateLiveCells();
 
                         // The half-second delay lets the game over UI fade before the revival
@@ -570,11 +570,11 @@ namespace Ralvelia
                             audio.PlayCue((int)SoundEffect.sweep3, 0.8f, -0.5f);
                             audio.PlayCue((int)SoundEffect.total2, 1, -0.5f);
 
-                            game_sub_state = 2;
+                            game_sub_state = (int)GameSubState.GAMEPLAY;
                         }
                         break;
 
-                    case 7://Going back to main menu (from the actual game over)
+                    case (int)GameSubState.MENU_DELAY://Going back to main menu (from the actual game over)
                         // The menu switch waits for FADE_TIME. game_sub_state goes back to 0 so
                         // the next game entry starts with setup.
                         if (state_timer > FADE_TIME)
@@ -582,7 +582,7 @@ namespace Ralvelia
                             menu_sub_state = 0;
                             state_timer = 0;
                             next_game_state = GameState.GS_MAIN_MENU;
-                            game_sub_state = 0;
+                            game_sub_state = (int)GameSubState.SPAWN;
 
                         }
                         break;

@@ -637,7 +637,7 @@ namespace Ralvelia
             // Choice 
             case 1: 
                // Check selected
-               if( InputPressComplete( 9 ) )
+               if( InputPressComplete( MENU_BACK ) )
                {
                   switch( menu_selection )
                   {
@@ -651,7 +651,7 @@ namespace Ralvelia
                         break;
                           
                      // Back to title screen
-                     case 9:
+                     case MENU_BACK:
                         pause_state = 3;
                         pause_timer = 0.0f;
                         ui_manager[(int)UILayerTypes.OVERLAY].DestroyAll();

@@ -475,7 +475,7 @@ public partial class RGame {
             helper_bomb_usable = helper_bomb_total;
             state_timer = 0f;
             menu_sub_state = 0;
-            game_sub_state = 0;
+            game_sub_state = (int)GameSubState.SPAWN;
         }
     }
 
@@ -711,8 +711,8 @@ public partial class RGame {
         case 1:
             
 
-            // Escape maps to 9, which opens the quit confirm.
-            if ( InputPressComplete(9)) {
+            // Escape maps to MENU_BACK, which opens the quit confirm.
+            if ( InputPressComplete(MENU_BACK)) {
                 switch ( menu_selection ) {
 
 
@@ -771,7 +771,7 @@ public partial class RGame {
                     game_gems += 2000;
                     helper_bomb_total += 2;
                     break;
-                case 9:
+                case MENU_BACK:
                     menu_sub_state = 10;
                     PlayUIHit();
                     break;
@@ -912,7 +912,7 @@ public partial class RGame {
             case 1:
 
 
-            if ( InputPressComplete(9)) {
+            if ( InputPressComplete(MENU_BACK)) {
                 switch ( menu_selection ) {
                 case 0:
                     AnalyticsEvent1 ( "info", "button", menu_selection);
@@ -941,7 +941,7 @@ public partial class RGame {
                     }
 
                     break;
-                case 9:
+                case MENU_BACK:
                     menu_sub_state = 2;
                     state_timer = 0f;
                     ui_manager[(int)UILayerTypes.OVERLAY].DestroyAll();
@@ -994,7 +994,7 @@ public partial class RGame {
             case 1:
 
 
-            if ( InputPressComplete(9)) {
+            if ( InputPressComplete(MENU_BACK)) {
                 switch ( menu_selection ) {
                 case 0:
                     ShowGSLeaderboard();
@@ -1004,7 +1004,7 @@ public partial class RGame {
                     ShowGSAchievements();
                     PlayUIHit();
                     break;
-                case 9:
+                case MENU_BACK:
                     menu_sub_state = 2;
                     state_timer = 0f;
                     ui_manager[(int)UILayerTypes.OVERLAY].DestroyAll();
