@@ -723,7 +723,7 @@ namespace Ralvelia
             }
 
             // Achievements
-            for (int i = 0; i < MAX_SCORES; i++)
+            for (int i = 0; i < (int)AchieveType.NUM_ACHIEVEMENTS; i++)
             {
                 achievements.achieve_complete[i] = LocalGetBool("AC" + i, achievements.achieve_complete[i]);
                 achievements.achieve_value[i] = LocalGetInt("AV" + i, (int)achievements.achieve_value[i]);
@@ -781,7 +781,7 @@ namespace Ralvelia
             }
 
             // Achievements
-            for (int i = 0; i < MAX_SCORES; i++) {
+            for (int i = 0; i < (int)AchieveType.NUM_ACHIEVEMENTS; i++) {
                 LocalSetBool("AC" + i, achievements.achieve_complete[i]);
                 LocalSetInt("AV" + i, (int)achievements.achieve_value[i]);
             }
@@ -798,9 +798,9 @@ namespace Ralvelia
             LocalSetBool(prefix + "IV", gs.is_valid);
             if (gs.is_valid)
             {
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < GridSave.COLS; i++)
                 {
-                    for (int j = 0; j < 9; j++)
+                    for (int j = 0; j < GridSave.ROWS; j++)
                     {
                         // Keys are the prefix followed by single-digit i and j, such as GSM27CC.
                         // With i < 5 and j < 9 they cannot collide.
@@ -830,9 +830,9 @@ namespace Ralvelia
             gs.is_valid = LocalGetBool(prefix + "IV", gs.is_valid);
             if (gs.is_valid)
             {
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < GridSave.COLS; i++)
                 {
-                    for (int j = 0; j < 9; j++)
+                    for (int j = 0; j < GridSave.ROWS; j++)
                     {
                         string s = prefix + i + j;
                         gs.cells[i, j].c_idx = LocalGetInt(s + "CC", gs.cells[i, j].c_idx);
@@ -859,9 +859,9 @@ namespace Ralvelia
             // load clear it.
             gs.is_valid = true;
 
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < GridSave.COLS; i++)
             {
-                for (int j = 0; j < 9; j++)
+                for (int j = 0; j < GridSave.ROWS; j++)
                 {
                     gs.cells[i, j].c_idx = grid.cells[i, j].c_idx;
                     gs.cells[i, j].type = grid.cells[i, j].type;
@@ -882,9 +882,9 @@ namespace Ralvelia
 
         public void LoadGridSaveData(GridSave gs)
         {
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < GridSave.COLS; i++)
             {
-                for (int j = 0; j < 9; j++)
+                for (int j = 0; j < GridSave.ROWS; j++)
                 {
                     grid.cells[i, j].c_idx = gs.cells[i, j].c_idx;
                     grid.cells[i, j].type = gs.cells[i, j].type;
@@ -1114,9 +1114,10 @@ namespace Ralvelia
         #region RPEmitter
         public void InitRPEData()
         {
-            // The array holds 6 emitters, each created before SetRPEData fills them in.
-            rpe_data = new RPEmitter[6];
-            for (int i = 0; i < 6; i++)
+            // The array holds one emitter per RPEData entry, each created before SetRPEData fills
+            // them in.
+            rpe_data = new RPEmitter[(int)RPEData.NUM];
+            for (int i = 0; i < (int)RPEData.NUM; i++)
             {
                 rpe_data[i] = new RPEmitter();
             }
