@@ -36,8 +36,8 @@ namespace Ralvelia
             // Reset-up and initialization
             case 0:
                ResetInput();
-               // The color menu element is made on layer 1 with priority 7000. Every exit path
-               // calls ui_manager[(int)UILayerTypes.OVERLAY].DestroyAll() so a later setup does not stack a second copy.
+               // The color menu element is made on the overlay layer at SORT_HIGH1. Every exit path
+               // calls DestroyAll on that layer, so a later setup does not stack a second copy.
                ui_manager[(int)UILayerTypes.OVERLAY].CreateUIElement( Vector2.zero, UIManager.SORT_HIGH1, UIElementType.COLOR_MENU );
                menu_sub_state = 1;
                state_timer = 0.0f;
@@ -600,7 +600,7 @@ namespace Ralvelia
       ///////////////////////////////////////////////////////////////////////////////
       public void PlayGameplayMusic()
       {
-         PlayMusicTrack( 1 );
+         PlayMusicTrack( (int)MusicClip.GAMEPLAY1 );
       }
       
       ///////////////////////////////////////////////////////////////////////////////

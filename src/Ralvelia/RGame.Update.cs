@@ -457,7 +457,7 @@ public partial class RGame {
 
     public void FinishInit() {
 
-        if ( (int)tutorial_state >= (int)TutorialState.DONE ) {
+        if ( tutorial_state >= TutorialState.DONE ) {
             AnalyticsEvent1 ("start", "days", achievements.achieve_value[(int)AchieveType.PLAYED_DAYS] );
             next_game_state = game_state = GameState.GS_MAIN_MENU;
             state_timer = 0f;
@@ -571,8 +571,8 @@ public partial class RGame {
         if ( game_state != GameState.GS_GETMORE && iap_status == IAPStatus.SUCCEEDED ) {
 
             Debug.Log("We are not trying to get more stuff, but received a completed purchase.  Attempting to deal with it");
-            int len = game_manager.iap_manager.GetPurchaseIdx();
-            switch (len) {
+            int purchase_idx = game_manager.iap_manager.GetPurchaseIdx();
+            switch (purchase_idx) {
 
                 default:
                     Debug.Log("Couldn't resolve the Purchase type, aborting");
@@ -583,10 +583,10 @@ public partial class RGame {
             case 1:
             case 2:
             case 3:
-                Debug.Log("Purchase found and awarding stuff, ID was: " + len);
+                Debug.Log("Purchase found and awarding stuff, ID was: " + purchase_idx);
                 iap_status = IAPStatus.NONE;
-                AddGems(iap_gems[len]);
-                AddBombs(iap_bombs[len]);      
+                AddGems(iap_gems[purchase_idx]);
+                AddBombs(iap_bombs[purchase_idx]);      
                 AddBGFlash ( 0.5f );
                 break;
             }
@@ -626,7 +626,7 @@ public partial class RGame {
                 Debug.Log("Changed palette to: " + cp.name + " Index: " + cur_palette_idx);
             }
             if ( Input.GetKeyDown( KeyCode.I)) {
-                bg_type = (BGType)(((int)bg_type + 1) % 6);
+                bg_type = (BGType)(((int)bg_type + 1) % (int)BGType.NUM);
                 LoadBG(true);
             }
 		}
@@ -704,7 +704,7 @@ public partial class RGame {
             menu_sub_state = HasPlayedToday() ? 1 : 5;
             state_timer = 0;
             menu_selection = -1;
-            PlayMusicTrack(0);
+            PlayMusicTrack((int)MusicClip.MENU);
             mini_watch = false;
 			break;
         // WAIT
