@@ -100,7 +100,7 @@ public class UnityManager : MonoBehaviour
 
 		
 		
-		RGame.FRAMETIME_ACTUAL = 0.0166666679050005f;
+		RGame.FRAMETIME_ACTUAL = RGame.FRAMETIME_MIN;
 		RGame.FRAMETIME_RATIO = 1f;
 		
 		

@@ -571,8 +571,8 @@ public partial class RGame {
         if ( game_state != GameState.GS_GETMORE && iap_status == IAPStatus.SUCCEEDED ) {
 
             Debug.Log("We are not trying to get more stuff, but received a completed purchase.  Attempting to deal with it");
-            int purchase_idx = game_manager.iap_manager.GetPurchaseIdx();
-            switch (purchase_idx) {
+            int len = game_manager.iap_manager.GetPurchaseIdx();
+            switch (len) {
 
                 default:
                     Debug.Log("Couldn't resolve the Purchase type, aborting");
@@ -583,10 +583,10 @@ public partial class RGame {
             case 1:
             case 2:
             case 3:
-                Debug.Log("Purchase found and awarding stuff, ID was: " + purchase_idx);
+                Debug.Log("Purchase found and awarding stuff, ID was: " + len);
                 iap_status = IAPStatus.NONE;
-                AddGems(iap_gems[purchase_idx]);
-                AddBombs(iap_bombs[purchase_idx]);      
+                AddGems(iap_gems[len]);
+                AddBombs(iap_bombs[len]);      
                 AddBGFlash ( 0.5f );
                 break;
             }
