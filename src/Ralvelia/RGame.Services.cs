@@ -165,8 +165,8 @@ namespace Ralvelia {
           if(achievements.achieve_complete[i]) {
             // Reports only completed achievements, at 100 percent, under the service's id, as
             // SendGSAchievement does.
-            String steam_ach = google_achieve[i];
-            Social.ReportProgress(steam_ach, 100.0f, null);
+            String ach_id = google_achieve[i];
+            Social.ReportProgress(ach_id, 100.0f, null);
           }
         }
       }
@@ -175,9 +175,9 @@ namespace Ralvelia {
     // Send the LB score to GS.
     public void SendGSLeaderboards() {
       if(GameServicesActive()) {
-        String ach_id = google_lb;
+        String lb_id = google_lb;
         Debug.Log("Sending a leaderboard score: " + best_score);
-        Social.ReportScore(best_score, ach_id, null);
+        Social.ReportScore(best_score, lb_id, null);
       }
     }
 
