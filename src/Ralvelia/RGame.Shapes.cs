@@ -749,7 +749,7 @@ namespace Ralvelia
         /// are measured from the +y axis with x = sin and y = cos, so angle 0 points up in mesh
         /// space and the segments step clockwise.
         /// </summary>
-        public void DrawFullRing(Vector2 position, float radius, float thickness, Color c, int tex_index, int segs = 32)
+        public void DrawFullRing(Vector2 position, float radius, float thickness, Color c, int tex_index, int segs = RINGx0_SEGMENTS)
         {
             float a, b;
             float sin_a, cos_a;
